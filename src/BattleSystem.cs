@@ -3,7 +3,6 @@ using TMPro;
 using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
-using Unity.VisualScripting;
 
 public enum BattleState { start, PlayerTurn, EnemyTurn, Won, Lost }
 public class BattleSystem : MonoBehaviour

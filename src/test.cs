@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
-public enum BattleState {start, PlayerTurn, EnemyTurn, Won, Lost}
 
 /// <summary>
 /// Works out one exchange of damage for both sides when the step starts. Armour soaks damage before
