@@ -173,7 +173,7 @@ public class BOSSManager : MonoBehaviour
         else if (LevelId1[id1] == 8)
         {
             bossId = LevelId1[id1];
-            eventSQL.PumpkinMonster();
+            eventSQL.Vampire();
             foreach (Transform child in firstLocation.transform)
             {
                 Destroy(child.gameObject);

@@ -10,7 +10,7 @@ public class GameData
     /// The 200 is only starting capacity, not a limit; the deck can grow past it.
     /// </summary>
     public List<int> currentDeck = new List<int>(200); // 现有牌库
-    public List<int> currentDiscardPocket = new List<int>(200);
+    public List<int> currentDiscardPocket = new List<int>(new int[200]);
     public int playerHp = 30; // HP
     /// <summary>
     /// Location codes run 11 to 18, one per route stop; Forward.PositionUpdate maps them to
