@@ -24,7 +24,8 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        [SerializeField] float m_FillAmount = 1;
+        public float fillAmount { get => m_FillAmount; set => m_FillAmount = Math.Clamp(value, 0, 1); }
         public bool preserveAspect;
         public float alphaHitTestMinimumThreshold;
     }
