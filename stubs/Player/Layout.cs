@@ -191,6 +191,7 @@ public static class Layout
     {
         GameObject card = Make("Card Variant");
         card.tag = "Card";
+        card.transform.localScale = new Vector3(2, 2, 2);
         card.AddComponent<Canvas>();
         ThisCard thisCard = card.AddComponent<ThisCard>();
         thisCard.cardImage = card.AddComponent<Image>();

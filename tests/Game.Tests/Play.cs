@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,9 +13,12 @@ using Xunit;
 public abstract class Play
 {
     static bool registered;
+    /// <summary>What the game printed since the test began.</summary>
+    protected readonly StringWriter log = new StringWriter();
 
     protected Play()
     {
+        Console.SetOut(log);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid()));
         Engine.Reset();
         BOSSManager.LevelId1.Clear();
@@ -31,6 +35,8 @@ public abstract class Play
         TurnEnd.playerDefense = 0;
         TurnEnd._EnemyTurnEnd = false;
         TurnEnd.NumberOfConsecutiveHits = 1;
+        BasicAttributes.hp = 30;
+        BasicAttributes.point = BasicAttributes.pointPro = 0;
         if (!registered) Layout.Register();
         registered = true;
         Engine.LoadScene("Start");
@@ -65,6 +71,45 @@ public abstract class Play
     protected static string Text(string path) => Find(path).GetComponent<TMPro.TextMeshProUGUI>().text;
 
     protected static GameData Data => DataManager.Instance.gameData;
+
+    protected static Transform[] Children(string path) => Find(path).transform.Cast<Transform>().ToArray();
+
+    protected static int[] Hand() => Children("Hand area").Select(t => t.GetComponent<ThisCard>().id).ToArray();
+
+    /// <summary>Drags the first hand card of that id into combat zone n.</summary>
+    protected static void PlayCard(int id, int zone)
+    {
+        GameObject card = Children("Hand area").First(t => t.GetComponent<ThisCard>().id == id).gameObject;
+        Engine.Drag(card, Find("MyCombatZone" + zone));
+        Engine.RunSeconds(0.1f);
+    }
+
+    /// <summary>
+    /// From the start menu straight into a battle against boss n (0: none, so the boss's values are
+    /// the test's), with the given starting deck, as the map's encounter loads it.
+    /// </summary>
+    protected static void Battle(int bossId, params int[] deck)
+    {
+        Chang.initialDeck.Clear();
+        Chang.initialDeck.AddRange(deck);
+        BOSSManager.bossId = bossId;
+        EventSQL.War();
+        Engine.RunSeconds(0.5f);
+    }
+
+    /// <summary>Ends the turn; the boss, if any, acts within the next two seconds.</summary>
+    protected static void EndTurn(float seconds = 2)
+    {
+        Engine.Click(Find("TurnEndButton"));
+        Engine.RunSeconds(seconds);
+    }
+
+    protected static GameObject AddState(string state, string parent)
+    {
+        GameObject icon = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/" + state), Find(parent).transform);
+        icon.name = state;
+        return icon;
+    }
 
     /// <summary>From the start menu to the first battle's hand.</summary>
     protected static void ToBattle()
