@@ -72,10 +72,10 @@ namespace UnityEngine
             frame++;
             Time.time += 1f / 60f;
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.started)) { b.started = true; Send(b, "Start"); }
+            foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) if (b.isActiveAndEnabled && !b.destroyed) Send(b, "Update");
             List<Action> events = input.ToList();
             input.Clear();
             foreach (Action e in events) e();
-            foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) if (b.isActiveAndEnabled && !b.destroyed) Send(b, "Update");
             foreach (Coroutine c in coroutines.ToList()) if (!(c.wait is WaitForEndOfFrame)) c.Step();
             foreach (Coroutine c in coroutines.ToList()) if (c.wait is WaitForEndOfFrame) c.Step(true);
             coroutines.RemoveAll(c => c.done);
@@ -181,7 +181,7 @@ namespace UnityEngine
         }
 
         // Pointer input, sent to one object's active and enabled components in the next frame, after
-        // the Starts and before the Updates, as Unity's event system does.
+        // the Updates and before the coroutines, as an event system updating last would.
         static IEnumerable<T> Handlers<T>(GameObject go) =>
             go.activeInHierarchy ? go.components.Where(c => !(c is Behaviour b) || b.enabled).OfType<T>().ToList() : Enumerable.Empty<T>();
 
