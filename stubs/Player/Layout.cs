@@ -34,6 +34,17 @@ public static class Layout
         down.cover = cover;
     }
 
+    /// <summary>A card viewer: its button, inactive panel, card parent (both card fields point at it) and close button.</summary>
+    static void Viewer<T>(GameObject canvas, GameObject cover, Func<T, Action> display, string button, string panel, string cards, string close,
+        string panelField, string cardsField) where T : MonoBehaviour, new()
+    {
+        T viewer = Button<T>(button, canvas, display);
+        GameObject panelObject = Make(panel, viewer.gameObject, false), cardParent = Make(cards, panelObject);
+        Close(close, panelObject, panelObject, cover);
+        foreach (var (field, value) in new[] { (panelField, panelObject), ("cover", cover), ("cardParent", cardParent), (cardsField, cardParent) })
+            typeof(T).GetField(field, Private | System.Reflection.BindingFlags.Public).SetValue(viewer, value);
+    }
+
     public static void Register()
     {
         Engine.RegisterScene("Start", StartScene);
@@ -103,13 +114,7 @@ public static class Layout
         events.firstLocation = firstLocation;
         map.AddComponent<TriggerEvent>();
 
-        Deck deck = Button<Deck>("DeckButton", canvas, d => d.DisplaysDeck);
-        GameObject deckPanel = Make("DeckPanel", deck.gameObject, false);
-        deck.allCardPanel = deckPanel;
-        deck.cover = cover;
-        deck.cardParent = Make("DeckPanelCard", deckPanel);
-        typeof(Deck).GetField("DeckPanelCard", Private).SetValue(deck, deck.cardParent);
-        Close("DeckClose", deckPanel, deckPanel, cover);
+        Viewer<Deck>(canvas, cover, d => d.DisplaysDeck, "DeckButton", "DeckPanel", "DeckPanelCard", "DeckClose", "allCardPanel", "DeckPanelCard");
 
         SetUp setUp = Button<SetUp>("SetUpButton", canvas, s => s.DisplaysSetUp);
         GameObject setUpPanel = Make("SetUpPanel", setUp.gameObject, false);
@@ -154,26 +159,9 @@ public static class Layout
         Make("SelectCardAlignment", selectPanel);
         GameObject cover = Make("Cover", Make("C", canvas), false);
 
-        AllCard allCard = Button<AllCard>("AllCardButton", canvas, a => a.DisplaysDeck);
-        allCard.allCardPanel = Make("AllCardPanel", allCard.gameObject, false);
-        allCard.cover = cover;
-        allCard.cardParent = Make("AllCardPanelCard", allCard.allCardPanel);
-        typeof(AllCard).GetField("DeckPanelCard", Private).SetValue(allCard, allCard.cardParent);
-        Close("AllCardClose", allCard.allCardPanel, allCard.allCardPanel, cover);
-
-        BattleDeck battleDeck = Button<BattleDeck>("BattleDeckButton", canvas, b => b.DisplaysDeck);
-        battleDeck.deckPanel = Make("BattleDeckPanel", battleDeck.gameObject, false);
-        battleDeck.cover = cover;
-        battleDeck.cardParent = Make("BattleDeckPanelCard", battleDeck.deckPanel);
-        typeof(BattleDeck).GetField("DeckPanelCard", Private).SetValue(battleDeck, battleDeck.cardParent);
-        Close("BattleDeckClose", battleDeck.deckPanel, battleDeck.deckPanel, cover);
-
-        DiscardPocket discard = Button<DiscardPocket>("DiscardButton", canvas, d => d.DisplaysDeck);
-        discard.discardPocketPanel = Make("DiscardPocketPanel", discard.gameObject, false);
-        discard.cover = cover;
-        discard.cardParent = Make("DiscardPocketPanelCard", discard.discardPocketPanel);
-        typeof(DiscardPocket).GetField("DiscardPocketPanelCard", Private).SetValue(discard, discard.cardParent);
-        Close("DiscardClose", discard.discardPocketPanel, discard.discardPocketPanel, cover);
+        Viewer<AllCard>(canvas, cover, a => a.DisplaysDeck, "AllCardButton", "AllCardPanel", "AllCardPanelCard", "AllCardClose", "allCardPanel", "DeckPanelCard");
+        Viewer<BattleDeck>(canvas, cover, b => b.DisplaysDeck, "BattleDeckButton", "BattleDeckPanel", "BattleDeckPanelCard", "BattleDeckClose", "deckPanel", "DeckPanelCard");
+        Viewer<DiscardPocket>(canvas, cover, d => d.DisplaysDeck, "DiscardButton", "DiscardPocketPanel", "DiscardPocketPanelCard", "DiscardClose", "discardPocketPanel", "DiscardPocketPanelCard");
 
         (turnEnd.MyCombatZone1, turnEnd.MyCombatZone2, turnEnd.MyCombatZone3, turnEnd.MyCombatZone4) = (zones[0], zones[1], zones[2], zones[3]);
         (turnEnd.WinPanel, turnEnd.WinPanelAlignment, turnEnd.LostPanel, turnEnd.cover) = (winPanel, winAlignment, lostPanel, cover);

@@ -22,9 +22,9 @@ public static class Program
             string args = words.Length > 1 ? words[1] : "";
             if (words[0] == "quit") break;
             if (words[0] == "show") { Show(); continue; }
-            if (words[0] == "wait") { Engine.RunSeconds(float.Parse(args, CultureInfo.InvariantCulture)); continue; }
             if (words[0] == "") continue;
-            if (!Command(words[0], args)) { Console.WriteLine("? " + line); continue; }
+            if (words[0] == "wait") Engine.RunSeconds(float.Parse(args, CultureInfo.InvariantCulture));
+            else if (!Command(words[0], args)) { Console.WriteLine("? " + line); continue; }
             Engine.RunSeconds(2);
         }
         Console.WriteLine("(player ended)");
