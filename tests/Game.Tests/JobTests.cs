@@ -170,6 +170,7 @@ public class JobTests : Play
         Assert.Equal(Enumerable.Repeat(0, 200), Data.currentDiscardPocket);
         Engine.RunSeconds(1);
         Assert.Equal("Start", SceneManager.GetActiveScene().name);
+        Assert.Equal(new[] { 1, 1, 1, 1, 1, 2, 2, 2, 2, 3, 4, 7 }, Data.currentDeck);
         Click("StartButton");
         Assert.NotNull(Find("ConfirmInitialDeck"));
     }
