@@ -105,11 +105,9 @@ public class Goblinbomb : MonoBehaviour
                     {
                         TurnEnd.playerDamageTaken = 0;
                     }
-                    DataManager.Instance.gameData.playerHp = DataManager.Instance.gameData.playerHp - TurnEnd.playerDamageTaken;
+                    BattleSystem.playerShields -= TurnEnd.playerDamageTaken;
                 }
 
-                // The shield is never changed above, so this check cannot be true after the one
-                // before it.
                 if (BattleSystem.playerShields < 0)
                 {
                     DataManager.Instance.gameData.playerHp = DataManager.Instance.gameData.playerHp + BattleSystem.playerShields;

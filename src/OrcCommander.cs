@@ -261,10 +261,10 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     }
 
     /// <summary>
-    /// Every full 10 points of health lost adds 1 to both skills' values. Integer division drops
-    /// the remainder, and quondamHP is reset regardless, so the remainder is lost: going from 100
-    /// to 85 adds 1 and the extra 5 never counts. A heal does not lower the bonus, but the baseline
-    /// does not move either.
+    /// Every full 10 points of health lost adds 1 to both skills' values. quondamHP moves down only
+    /// by the tens counted, so the remainder carries over: going from 100 to 85 adds 1 and the
+    /// extra 5 counts with the next loss. A heal does not lower the bonus, but the baseline does
+    /// not move either.
     /// </summary>
     private void Passivity()
     {
@@ -277,7 +277,7 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
 
             pointPro12 += (quondamHP - BasicAttributes.hp) / 10;
             point12 += (quondamHP - BasicAttributes.hp) / 10;
-            quondamHP = BasicAttributes.hp;
+            quondamHP -= (quondamHP - BasicAttributes.hp) / 10 * 10;
         }
     }
     #region 响应悬浮

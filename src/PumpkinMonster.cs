@@ -428,8 +428,8 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             }
             if (BattleSystem.playerShields > 0)
             {
-                // With positive shields the damage still goes straight to HP. Shields are not
-                // reduced here; the branch below applies only if they are already negative.
+                // With positive shields the damage goes to the shields first; the branch below
+                // moves what is left over onto HP.
                 if (pumpkin * 4 > 0)
                 {
                     TurnEnd.playerDamageTaken = pumpkin * 4 - TurnEnd.playerDefense;
@@ -437,7 +437,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                     {
                         TurnEnd.playerDamageTaken = 0;
                     }
-                    DataManager.Instance.gameData.playerHp = DataManager.Instance.gameData.playerHp - TurnEnd.playerDamageTaken;
+                    BattleSystem.playerShields -= TurnEnd.playerDamageTaken;
                 }
                 if (BattleSystem.playerShields < 0)
                 {

@@ -51,6 +51,7 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     private Transform bossAttackUP;
     private AbnormalInformation bossAttackUPAbnormalInformation;
     private bool attackYON;
+    private bool passivityYON;//本回合被动已触发
 
     private void Awake() 
     {
@@ -328,14 +329,19 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         if (bleed_ != null)
         {
             // The last bleed info found is kept when the bleed object is gone, so the heal can use
-            // a stale strength.
+            // a stale strength. Before the first bleed it is null and there is no heal.
             bleedAbnormalInformation = bleed_.GetComponent<AbnormalInformation>();
         }
 
         //当攻击消失
-        if (TurnEnd.TotalPoint < BasicAttributes.point && battleSystem.state == BattleState.EnemyTurn && BasicAttributes.enemyTurnBegin == false)
+        if (TurnEnd.TotalPoint < BasicAttributes.point && battleSystem.state == BattleState.EnemyTurn && BasicAttributes.enemyTurnBegin == false && !passivityYON && bleedAbnormalInformation is not null)
         {
             BasicAttributes.hp = BasicAttributes.hp + bleedAbnormalInformation.strength;
+            passivityYON = true;
+        }
+        else if (battleSystem.state != BattleState.EnemyTurn)
+        {
+            passivityYON = false;
         }
     }
 

@@ -61,6 +61,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
     /// once rather than every frame.
     /// </summary>
     bool attackYON = false;//攻击力加1点
+    bool passivityYON = false;//本回合被动已触发
     void Awake()
     {
         PlayerAbnormalStateZone = GameObject.Find("PlayerAbnormalStateZone");
@@ -369,10 +370,10 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
     void Passivity()
     {
         BattleSystem BS = FindObjectOfType<BattleSystem>();
-        // Checked only before the enemy turn is claimed, and every frame during that window, so
-        // the bleed can be applied again on several frames.
-        if (TurnEnd.TotalPoint < BasicAttributes.point && BS.state == BattleState.EnemyTurn && BasicAttributes.enemyTurnBegin == false)
+        // Checked only before the enemy turn is claimed; passivityYON keeps it to once a turn.
+        if (TurnEnd.TotalPoint < BasicAttributes.point && BS.state == BattleState.EnemyTurn && BasicAttributes.enemyTurnBegin == false && !passivityYON)
         {
+            passivityYON = true;
             //如果玩家的牌堆中的牌总攻击力值小于白狼的攻击力，给玩家施加流血状态
             if (bleed_ != null)
             {
@@ -389,6 +390,10 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                     AbnormalManager.SetAbnormalNumber(effectInstance.gameObject, 998);
                 }
             }
+        }
+        else if (BS.state != BattleState.EnemyTurn)
+        {
+            passivityYON = false;
         }
     }
 

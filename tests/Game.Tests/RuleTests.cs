@@ -178,11 +178,13 @@ public class RuleTests : Play
     }
 
     [Theory]
-    [InlineData(false, 5)]
-    [InlineData(true, 30)]
-    public void TheGoblinBombExplodesWhenSpentUnlessItsStitchesAreOut(bool defuse, int hp)
+    [InlineData(false, 0, 5, 0)]
+    [InlineData(true, 0, 30, 3)]
+    [InlineData(false, 20, 25, 0)] // the shields take the blast first
+    public void TheGoblinBombExplodesWhenSpentUnlessItsStitchesAreOut(bool defuse, int shields, int hp, int shieldsAfter)
     {
         Battle(0, 2);
+        BattleSystem.playerShields = shields;
         AbnormalManager.SetAbnormalNumber(AddState("TakeOutStitches", "Zone1"), 1);
         Engine.RunSeconds(0.1f);
         AbnormalManager.SetAbnormalStrength(AddState("Goblinbomb", "PlayerAbnormalStateZone"), 24);
@@ -191,7 +193,43 @@ public class RuleTests : Play
         EndTurn(0.5f);
         Assert.Null(Find("PlayerAbnormalStateZone/Goblinbomb"));
         Assert.Equal(hp, Data.playerHp);
+        Assert.Equal(shieldsAfter, BattleSystem.playerShields);
         Assert.Equal(!defuse, log.ToString().Contains("炸弹触发"));
+    }
+
+    [Fact]
+    public void TheHarvestCeremonyHitsTheShieldsFirst()
+    {
+        Battle(7, 1, 1, 1, 1, 1); // the pumpkin adds cards 9 and 10: seven cards, two pumpkins in hand
+        BattleSystem.playerShields = 5;
+        Find("BossZone/PumpkinMonster").GetComponent<PumpkinMonster>().HarvestCeremony();
+        Engine.RunFrame();
+        Assert.Equal((27, 0), (Data.playerHp, BattleSystem.playerShields));
+    }
+
+    [Theory]
+    [InlineData(false, 30)] // no bleed yet: no heal
+    [InlineData(true, 31)]  // heals by the bleed's strength, once
+    public void TheVampireHealsByTheBleedOnceWhenTheAttackFallsShort(bool bleed, int bossHp)
+    {
+        Battle(8, 1);
+        if (bleed) AddState("Bleed", "PlayerAbnormalStateZone");
+        EndTurn();
+        Assert.Equal(bossHp, BasicAttributes.hp);
+        Assert.DoesNotContain("Error", log.ToString());
+    }
+
+    [Fact]
+    public void TheOrcGainsAPointForEveryTenHpLostAcrossHits()
+    {
+        Battle(6, 1);
+        foreach (int hp in new[] { 22, 14 })
+        {
+            BasicAttributes.hp = hp;
+            Engine.RunFrame();
+        }
+        Engine.RunFrame();
+        Assert.Equal((7, 13), (BasicAttributes.point, BasicAttributes.pointPro));
     }
 
     [Fact]
