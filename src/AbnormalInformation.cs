@@ -25,7 +25,7 @@ public class AbnormalInformation : MonoBehaviour, IPointerEnterHandler, IPointer
     {
         strength = 1;
         number = 1;
-        // Starts equal to strength; DefenseUP relies on this copy to undo exactly what it added.
+        // Starts equal to strength; the defense states rely on this copy to undo exactly what they added.
         strength1 = strength;
     }
 

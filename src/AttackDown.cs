@@ -19,13 +19,13 @@ public class AttackDown : MonoBehaviour
         parent = this.gameObject.transform.parent.gameObject;
     }
 
-    void Start()
+    void OnEnable()
     {
         // 向TurnEnd的事件订阅方法
         if (turnEnd != null)
         {
-            // Subscribed in Start and removed in OnDisable, so a disabled icon stops affecting
-            // battles.
+            // Subscribed in OnEnable and removed in OnDisable, so a disabled icon stops affecting
+            // battles until it is enabled again.
             turnEnd.OnBattleTriggered += detect;
         }
     }

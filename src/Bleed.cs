@@ -27,7 +27,7 @@ public class Bleed : MonoBehaviour
         myCombatZone4 = GameObject.Find("MyCombatZone4");
     }
 
-    void Start()
+    void OnEnable()
     {
         // 向TurnEnd的事件订阅方法
         if (turnEnd != null)

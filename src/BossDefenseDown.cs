@@ -12,19 +12,22 @@ public class BossDefenseDown : MonoBehaviour
         abnormalInformation = GetComponent<AbnormalInformation>();
     }
 
-    void Start()
+    void OnEnable()
     {
         // 降低敌方防御力
-        BasicAttributes.defense = BasicAttributes.defense - abnormalInformation.strength;
+        BasicAttributes.defense = BasicAttributes.defense - abnormalInformation.strength1;
     }
 
     void Update()
     {
+        // Keeps strength1, the amount defense holds, equal to strength, so OnDisable undoes just that.
+        BasicAttributes.defense = BasicAttributes.defense - abnormalInformation.strength + abnormalInformation.strength1;
+        abnormalInformation.strength1 = abnormalInformation.strength;
     }
 
     void OnDisable()
     {
         // 恢复敌方防御力
-        BasicAttributes.defense = BasicAttributes.defense + abnormalInformation.strength;
+        BasicAttributes.defense = BasicAttributes.defense + abnormalInformation.strength1;
     }
 }

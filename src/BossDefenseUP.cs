@@ -12,19 +12,22 @@ public class BossDefenseUP : MonoBehaviour
         abnormalInformation = GetComponent<AbnormalInformation>();
     }
 
-    void Start()
+    void OnEnable()
     {
         // 提升敌方防御力
-        BasicAttributes.defense = BasicAttributes.defense + abnormalInformation.strength;
+        BasicAttributes.defense = BasicAttributes.defense + abnormalInformation.strength1;
     }
 
     void Update()
     {
+        // Keeps strength1, the amount defense holds, equal to strength, so OnDisable undoes just that.
+        BasicAttributes.defense = BasicAttributes.defense + abnormalInformation.strength - abnormalInformation.strength1;
+        abnormalInformation.strength1 = abnormalInformation.strength;
     }
 
     void OnDisable()
     {
         // 恢复敌方防御力
-        BasicAttributes.defense = BasicAttributes.defense - abnormalInformation.strength;
+        BasicAttributes.defense = BasicAttributes.defense - abnormalInformation.strength1;
     }
 }

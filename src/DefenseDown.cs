@@ -12,21 +12,23 @@ public class DefenseDown : MonoBehaviour
         abnormalInformation = GetComponent<AbnormalInformation>();
     }
 
-    void Start()
+    void OnEnable()
     {
-        // OnDisable adds back the strength at that moment; if strength changes meanwhile, defense
-        // will not return to its old value.
-        TurnEnd.playerDefense = TurnEnd.playerDefense - abnormalInformation.strength;
+        // Lowers defense by strength1, which Update keeps equal to strength, so OnDisable adds
+        // back exactly what was taken.
+        TurnEnd.playerDefense = TurnEnd.playerDefense - abnormalInformation.strength1;
         Debug.Log("当前防御力1:" + TurnEnd.playerDefense.ToString());
     }
 
     void Update()
     {
+        TurnEnd.playerDefense = TurnEnd.playerDefense - abnormalInformation.strength + abnormalInformation.strength1;
+        abnormalInformation.strength1 = abnormalInformation.strength;
     }
 
     void OnDisable()
     {
-        TurnEnd.playerDefense = TurnEnd.playerDefense + abnormalInformation.strength;
+        TurnEnd.playerDefense = TurnEnd.playerDefense + abnormalInformation.strength1;
         Debug.Log("当前防御力2:" + TurnEnd.playerDefense.ToString());
     }
 }

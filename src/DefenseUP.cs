@@ -12,9 +12,9 @@ public class DefenseUP : MonoBehaviour
         abnormalInformation = GetComponent<AbnormalInformation>();
     }
 
-    void Start()
+    void OnEnable()
     {
-        // Adds only the strength that was current at Start.
+        // Adds strength1, the strength recorded last; Update moves defense with later changes.
         TurnEnd.playerDefense = TurnEnd.playerDefense + abnormalInformation.strength1;
         Debug.Log("当前防御力1:" + TurnEnd.playerDefense.ToString());
     }
@@ -24,8 +24,8 @@ public class DefenseUP : MonoBehaviour
         // 同步记录的强度
         if (abnormalInformation.strength != abnormalInformation.strength1)
         {
-            // Later strength changes are copied into strength1 here without changing defense, so
-            // OnDisable removes more or less than Start added.
+            // Defense moves by the change too, so OnDisable removes what was added.
+            TurnEnd.playerDefense = TurnEnd.playerDefense + abnormalInformation.strength - abnormalInformation.strength1;
             abnormalInformation.strength1 = abnormalInformation.strength;
         }
     }

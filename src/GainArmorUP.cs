@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Adds strength extra shield every time the player's shield value changes to a positive amount.
+/// Adds strength extra shield every time the player's shield value rises to a positive amount.
 /// </summary>
 public class GainArmorUP : MonoBehaviour
 {
@@ -21,12 +21,12 @@ public class GainArmorUP : MonoBehaviour
     void Update()
     {
         // 获得护盾时额外增加护盾
-        if (BattleSystem.playerShields != OriginalArmor && BattleSystem.playerShields > 0)
+        if (BattleSystem.playerShields > OriginalArmor && BattleSystem.playerShields > 0)
         {
             BattleSystem.playerShields = BattleSystem.playerShields + abnormalInformation.strength;
-            // The bonus is stored as the new baseline so it does not trigger itself again next
-            // frame.
-            OriginalArmor = BattleSystem.playerShields;
         }
+        // The value after the bonus, or after a loss, is the new baseline, so the bonus does not
+        // trigger itself again next frame.
+        OriginalArmor = BattleSystem.playerShields;
     }
 }

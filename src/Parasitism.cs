@@ -18,7 +18,7 @@ public class Parasitism : MonoBehaviour
         parentTransform = this.transform.parent;
     }
 
-    void Start()
+    void OnEnable()
     {
         // 向TurnEnd的事件订阅方法
         if (turnEnd != null)

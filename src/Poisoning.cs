@@ -14,14 +14,14 @@ public class Poisoning : MonoBehaviour
         turnEnd = FindObjectOfType<TurnEnd>();
     }
 
-    void Start()
+    void OnEnable()
     {
         // 向TurnEnd的事件订阅方法
         if (turnEnd != null)
         {
             Debug.Log("中毒订阅");
-            // Subscribed in Start and removed in OnDisable, so a disabled poison stops dealing
-            // damage.
+            // Subscribed in OnEnable and removed in OnDisable, so a disabled poison stops dealing
+            // damage until it is enabled again.
             turnEnd.OnBattleTriggered += detect;
         }
     }

@@ -118,20 +118,27 @@ public class RuleTests : Play
         Engine.RunSeconds(0.1f);
         int Defense() => state.StartsWith("Boss") ? BasicAttributes.defense : TurnEnd.playerDefense;
         Assert.Equal(change, Defense());
+        icon.SetActive(false);
+        Assert.Equal(0, Defense());
+        icon.SetActive(true);
+        AbnormalManager.SetAbnormalStrength(icon, 1);
+        Engine.RunSeconds(0.1f);
+        Assert.Equal(2 * change, Defense());
         Object.Destroy(icon);
         Engine.RunSeconds(0.1f);
         Assert.Equal(0, Defense());
     }
 
     [Fact]
-    public void GainArmorUpAddsToEveryShieldGain()
+    public void GainArmorUpAddsToEveryShieldGainButNotToALoss()
     {
         Battle(0, 2);
         AddState("GainArmorUP", "PlayerAbnormalStateZone");
         Engine.RunSeconds(0.1f);
         PlayCard(2, 1);
+        BasicAttributes.pointPro = 1;
         EndTurn(0.5f);
-        Assert.Equal(4, BattleSystem.playerShields);
+        Assert.Equal(3, BattleSystem.playerShields);
     }
 
     [Theory]
@@ -157,8 +164,10 @@ public class RuleTests : Play
     public void HpStatesHurtThePlayerWhenTheBattleResolves(string state, string parent, int[] cards, int loss)
     {
         Battle(0, 1, 1, 1, 2);
-        AddState(state, parent);
+        GameObject icon = AddState(state, parent);
         Engine.RunSeconds(0.1f);
+        icon.SetActive(false);
+        icon.SetActive(true);
         for (int i = 0; i < cards.Length; i++) PlayCard(cards[i], i + 1);
         EndTurn(0.5f);
         Assert.Equal(30 - loss, Data.playerHp);
