@@ -11,7 +11,7 @@ public class Chang : MonoBehaviour
 {
     /// <summary>
     /// Static, so its contents outlive scene loads; Awake clears it before adding so a duplicate
-    /// instance leaves twelve entries, not twenty-four.
+    /// instance leaves twelve entries, not twenty-four. The saved deck starts as a copy of it.
     /// </summary>
     public static List<int> initialDeck = new List<int>();
     /// <summary>
@@ -92,9 +92,9 @@ public class Chang : MonoBehaviour
     //重置初始卡组
     private void ConfirmInitialDeck(Scene scene)
     {
-        // Assigns the same list object, not a copy, on every scene load, so changes to the saved
-        // deck also change initialDeck, and the reverse.
-        DataManager.Instance.gameData.currentDeck = initialDeck;
+        // A new run (YON still set) starts from a copy of initialDeck, so later changes to the
+        // saved deck and refills of initialDeck stay apart.
+        if (YON) DataManager.Instance.gameData.currentDeck = new List<int>(initialDeck);
         if (scene.name == "Level1" && YON)
         {
             confirmInitialDeck = GameObject.Find("Canvas").transform.Find("ConfirmInitialDeck")?.gameObject;

@@ -45,10 +45,11 @@ public class Forward : MonoBehaviour
     private bool _hasTriggeredEvent = false;
     void Update()
     {
-        // Starts a new Action coroutine on every frame both panels are hidden, so several loops
-        // can run at once; _isEventProcessing keeps only one inside a stop's sequence.
-        if (!EventPanel.activeInHierarchy && !Cover.activeInHierarchy)
+        // Starts the Action loop once, on the first frame both panels are hidden; the loop then
+        // runs until the scene unloads.
+        if (!EventPanel.activeInHierarchy && !Cover.activeInHierarchy && !_hasTriggeredEvent)
         {
+            _hasTriggeredEvent = true;
             StartCoroutine(Action());
         }
 

@@ -149,8 +149,8 @@ public class ThisCard : MonoBehaviour
     public void AddDeck()
     {
         int cardId = this.GetComponent<ThisCard>().id;
-        // Fills the first zero slot of the saved deck. With no zero slot the card is still
-        // destroyed and not added.
+        // Fills the first zero slot of the saved deck, or adds the card when there is none.
+        if (!DataManager.Instance.gameData.currentDeck.Contains(0)) DataManager.Instance.gameData.currentDeck.Add(cardId);
         for (int i = 0; i < DataManager.Instance.gameData.currentDeck.Count; i++)
         {
             if (DataManager.Instance.gameData.currentDeck[i] == 0)

@@ -212,11 +212,14 @@ public class JobTests : Play
         Click("SetUpClose");
         Assert.Null(Find("SetUpPanel"));
         Click("SetUpButton");
+        Data.currentDeck.Add(5);
         Click("ReturnButton");
         Assert.Equal("Start", SceneManager.GetActiveScene().name);
         string file = System.IO.Path.Combine(Application.persistentDataPath, "玩家存档");
-        Assert.Contains("\"currentDeck\":[1,1,1,1,1,2,2,2,2,3,4,7]", System.IO.File.ReadAllText(file));
-        Assert.Contains("Loaded Deck: 1, 1, 1, 1, 1, 2, 2, 2, 2, 3, 4, 7", log.ToString());
+        Assert.Contains("\"currentDeck\":[1,1,1,1,1,2,2,2,2,3,4,7,5]", System.IO.File.ReadAllText(file));
+        Assert.Contains("Loaded Deck: 1, 1, 1, 1, 1, 2, 2, 2, 2, 3, 4, 7, 5", log.ToString());
+        Click("StartButton");
+        Assert.Equal(new[] { 1, 1, 1, 1, 1, 2, 2, 2, 2, 3, 4, 7, 5 }, Data.currentDeck);
         ArchiveRelated.DeleteData();
         Assert.False(System.IO.File.Exists(file));
     }

@@ -299,8 +299,10 @@ public class RuleTests : Play
         Assert.NotNull(Find("Progress8/Progress"));
         for (int pass = 0; pass < 2; pass++)
         {
+            int battles = log.ToString().Split('\n').Count(line => line.Trim() == "发生战斗");
             Click("ConfirmButton");
             Assert.Equal("War", SceneManager.GetActiveScene().name);
+            Assert.Equal(battles + 1, log.ToString().Split('\n').Count(line => line.Trim() == "发生战斗"));
             BasicAttributes.hp = 0;
             Engine.RunSeconds(0.1f);
             Click("WinConfirm");
