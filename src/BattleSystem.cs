@@ -102,8 +102,8 @@ public class BattleSystem : MonoBehaviour
         for (int drawCount = 0; drawCount < cardsToDraw; drawCount++) // 循环补充卡牌
         {
             // A drawn card leaves a 0 in its place, so the deck keeps its length. When every entry
-            // is 0, the deck is rebuilt from the non-zero ids in the discard pile, and the pile is
-            // reset to 200 zeros.
+            // is 0, the deck is rebuilt from the non-zero ids in the discard pile, the pile is
+            // reset to 200 zeros, and the draw goes on from the rebuilt deck.
             int zeroCount = 0;
             // 收集所有非0元素的位置
             List<int> validIndices = new List<int>();
@@ -125,9 +125,8 @@ public class BattleSystem : MonoBehaviour
                         DataManager.Instance.gameData.currentDiscardPocket.Clear();
                         DataManager.Instance.gameData.currentDiscardPocket.AddRange(System.Linq.Enumerable.Repeat(0, 200));
 
-                        // The scan stops once the deck is swapped, so validIndices stays empty and
-                        // this draw ends with the deck-empty message. The rebuilt deck is only
-                        // read on the next call.
+                        // The rebuilt deck holds no zeros, so every index is valid.
+                        validIndices = Enumerable.Range(0, currentDeck1.Count).ToList();
                         break;
                     }               
                 }

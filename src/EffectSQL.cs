@@ -9,8 +9,8 @@ using UnityEngine;
 public class EffectSQL : MonoBehaviour
 {
     /// <summary>
-    /// Static, and Awake only appends to it, so a second EffectSQL instance or a reload of its
-    /// scene adds every entry again.
+    /// Static; Awake clears it before adding, so a second EffectSQL instance or a reload of its
+    /// scene does not add every entry again.
     /// </summary>
     public static List<Effect.CardEffect> EffectSql = new List<Effect.CardEffect>();
     /// <summary>
@@ -22,6 +22,7 @@ public class EffectSQL : MonoBehaviour
     public void Awake()
     {
         // 初始化所有效果
+        EffectSql.Clear();
         EffectSql.Add(new Effect.CardEffect(0, "效果名字", "描述"));
         // Ids 1 to 11 here match the keys of effectActions below; entry 0 is a header row with no
         // action mapped to it.
@@ -312,14 +313,13 @@ public class EffectSQL : MonoBehaviour
                     noZeroCount++;
                     if (noZeroCount == BattleSystem.currentDeck1.Count)
                     {
-                        // The rebuilt deck holds no zeros, but notZeroIndices was filled from the
-                        // old deck and stays empty, so this draw still returns at the empty check
-                        // below.
+                        // The rebuilt deck holds no zeros, so every index is valid.
                         BattleSystem.currentDeck1 = DataManager.Instance.gameData.currentDiscardPocket.Where(id => id != 0).ToList();
                         DataManager.Instance.gameData.currentDiscardPocket.Clear();
                         // The discard pile is refilled with 200 zeros, keeping it as a fixed-size
                         // list of empty slots.
                         DataManager.Instance.gameData.currentDiscardPocket.AddRange(Enumerable.Repeat(0, 200));
+                        notZeroIndices = Enumerable.Range(0, BattleSystem.currentDeck1.Count).ToList();
                         break;
                     }
                 }

@@ -63,7 +63,8 @@ public class TurnEnd : MonoBehaviour
         //执行卡牌效果
         yield return StartCoroutine(ExecuteCardEffectsInOrder());
         //将回合转移给顺风耳
-        FindObjectOfType<BattleSystem>().ChangeState(BattleState.EnemyTurn);
+        if (battleSystem.state != BattleState.Won && battleSystem.state != BattleState.Lost)
+            FindObjectOfType<BattleSystem>().ChangeState(BattleState.EnemyTurn);
         Debug.Log("我方回合结束");
     }
     /// <summary>
@@ -159,6 +160,7 @@ public class TurnEnd : MonoBehaviour
                 // A negative result is raised to 0, so high defense can never heal.
                 if (playerDamageTaken < 0) { playerDamageTaken = 0; }
                 BattleSystem.playerHP -= playerDamageTaken;
+                DataManager.Instance.gameData.playerHp = BattleSystem.playerHP;
                 WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
             }
             //玩家有盾
@@ -174,6 +176,7 @@ public class TurnEnd : MonoBehaviour
                     NumberOfConsecutiveHits = 1;//清除连击次数
                     if (playerDamageTaken < 0) { playerDamageTaken = 0; }
                     BattleSystem.playerHP -= playerDamageTaken;
+                    DataManager.Instance.gameData.playerHp = BattleSystem.playerHP;
                     WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
                 }
                 //盾不破
@@ -196,6 +199,7 @@ public class TurnEnd : MonoBehaviour
                         // set back to 0.
                         BattleSystem.playerHP += BattleSystem.playerShields;//优化达到盾少时溢出的伤害继续攻击血量
                         BattleSystem.playerShields = 0;
+                        DataManager.Instance.gameData.playerHp = BattleSystem.playerHP;
                         WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
                     }
                 }
@@ -224,13 +228,12 @@ public class TurnEnd : MonoBehaviour
                 //盾不破
                 if (BattleSystem.Shields > 0)
                 {
-                    if (BasicAttributes.pointPro > 0)
+                    if (TotalPoint3 > 0)
                     {
                         DamageTaken = (TotalPoint3 - BasicAttributes.defense);//超伤害
                         if (DamageTaken < 0) { DamageTaken = 0; }
                         // The shield absorbs damage before health does. This runs only when
-                        // pointPro is positive, so with a pointPro of 0 the boss shield never
-                        // takes damage.
+                        // the player's attack is positive.
                         BattleSystem.Shields -= DamageTaken;//先扣盾点数
                     }
                     if (BattleSystem.Shields < 0)
@@ -270,7 +273,7 @@ public class TurnEnd : MonoBehaviour
                 //盾不破
                 if (BattleSystem.Shields > 0)
                 {
-                    if (BasicAttributes.pointPro > 0)
+                    if (TotalPoint > 0)
                     {
                         DamageTaken = (TotalPoint - BasicAttributes.defense);//超伤害
                         if (DamageTaken < 0) { DamageTaken = 0; }
@@ -284,18 +287,19 @@ public class TurnEnd : MonoBehaviour
                     }
                 }
             }
-            //玩家无盾
-            if (BattleSystem.playerShields == 0)
+            //玩家无盾（boss已倒下则不再反击）
+            if (BattleSystem.playerShields == 0 && BasicAttributes.hp > 0)
             {
                 for (int i = 0; i < NumberOfConsecutiveHits; i++)//伤害连击判定
                 { playerDamageTaken = (BasicAttributes.point - playerDefense) + playerDamageTaken; }
                 NumberOfConsecutiveHits = 1;//清除连击次数
                 if (playerDamageTaken < 0) { playerDamageTaken = 0; }
                 BattleSystem.playerHP -= playerDamageTaken;
+                DataManager.Instance.gameData.playerHp = BattleSystem.playerHP;
                 WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
             }
             //玩家有盾
-            if (BattleSystem.playerShields != 0)
+            if (BattleSystem.playerShields != 0 && BasicAttributes.hp > 0)
             {
                 //盾被打穿
                 if (BattleSystem.playerShields < 0)
@@ -306,6 +310,7 @@ public class TurnEnd : MonoBehaviour
                     NumberOfConsecutiveHits = 1;//清除连击次数
                     if (playerDamageTaken < 0) { playerDamageTaken = 0; }
                     BattleSystem.playerHP -= playerDamageTaken;
+                    DataManager.Instance.gameData.playerHp = BattleSystem.playerHP;
                     WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
                 }
                 //盾不破
@@ -323,6 +328,7 @@ public class TurnEnd : MonoBehaviour
                     {
                         BattleSystem.playerHP += BattleSystem.playerShields;//优化达到盾少时溢出的伤害继续攻击血量
                         BattleSystem.playerShields = 0;
+                        DataManager.Instance.gameData.playerHp = BattleSystem.playerHP;
                         WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
                     }
                 }

@@ -19,6 +19,7 @@ public class RuleTests : Play
     [InlineData(1, 0, 15, 10, 6, 1, 0, 0, 30, 0, 26, 0)]  // damage is never below 0
     [InlineData(2, 0, 0, 5, 5, 3, 0, 0, 15, 0, 22, 0)]    // repeated hits add up
     [InlineData(2, 0, 0, 5, 0, 1, 5, 0, 30, 0, 27, 0)]    // the boss's shields, then its HP
+    [InlineData(2, 0, 0, 0, 0, 1, 5, 0, 30, 0, 27, 0)]    // the same whatever the boss's speed
     [InlineData(2, 0, 0, 5, 0, 1, 0, 3, 30, 0, 25, 0)]    // the boss's defense
     public void TheTurnsDamageResolves(int cards, int shields, int defense, int pointPro, int point, int hits, int bossShields, int bossDefense,
         int hp, int shieldsAfter, int bossHp, int bossShieldsAfter)
@@ -264,14 +265,36 @@ public class RuleTests : Play
         BattleSystem battle = Object.FindObjectOfType<BattleSystem>();
         battle.StartCoroutine(battle.PlayerTurn());
         Engine.RunSeconds(0.1f);
-        Assert.Equal(5, Hand().Length);
-        Assert.Contains("卡组已空", log.ToString());
-        Assert.Equal(4, BattleSystem.currentDeck1.Count);
-        Assert.Equal(Enumerable.Repeat(0, 200), Data.currentDiscardPocket);
-        battle.StartCoroutine(battle.PlayerTurn());
-        Engine.RunSeconds(0.1f);
         Assert.Equal(7, Hand().Length);
+        Assert.DoesNotContain("卡组已空", log.ToString());
+        Assert.Equal(4, BattleSystem.currentDeck1.Count);
         Assert.Equal(2, BattleSystem.currentDeck1.Count(id => id != 0));
+        Assert.Equal(Enumerable.Repeat(0, 200), Data.currentDiscardPocket);
+    }
+
+    [Fact]
+    public void TheGlassesRatDrawsFromTheRebuiltDeckWhenTheDeckIsEmpty()
+    {
+        Battle(0, 8, 1, 1, 1, 1, 1, 1);
+        Data.currentDiscardPocket[0] = Data.currentDiscardPocket[1] = 2;
+        PlayCard(8, 1);
+        EndTurn(0.5f);
+        Assert.Equal(new[] { 2, 2 }, Hand().Where(id => id == 2));
+        Assert.Equal(8, Hand().Length);
+    }
+
+    [Theory]
+    [InlineData(10, BattleState.Lost, "WinPanel", -7)] // the boss moves first and fells the player
+    [InlineData(0, BattleState.Won, "LostPanel", 3)]   // the player moves first and the fallen boss does not hit back
+    public void TheSideThatFallsFirstLosesAndTheOtherOutcomeNeverRuns(int pointPro, BattleState state, string panelNotShown, int hp)
+    {
+        Battle(0, 1);
+        PlayCard(1, 1);
+        (BasicAttributes.hp, Data.playerHp, BasicAttributes.pointPro, BasicAttributes.point) = (4, 3, pointPro, 10);
+        EndTurn(0.5f);
+        Assert.Equal(state, Object.FindObjectOfType<BattleSystem>().state);
+        Assert.Null(Find(panelNotShown));
+        Assert.Equal(hp, Data.playerHp);
     }
 
     [Fact]
