@@ -18,7 +18,8 @@ public class BOSSManager : MonoBehaviour
     public GameObject firstLocation;
     /// <summary>
     /// Guards the one-time fill of LevelId1. The list is static, so without this every Awake would
-    /// add ids 1 to 8 again and bring back bosses already fought.
+    /// add ids 1 to 8 again and bring back bosses already fought. A new run clears what the last
+    /// one left before the fill.
     /// </summary>
     public static bool One = false;
     
@@ -26,6 +27,7 @@ public class BOSSManager : MonoBehaviour
     {
         if (One == false)
         {
+            LevelId1.Clear();
             LevelId1.Add(1);
             LevelId1.Add(2);
             LevelId1.Add(3);

@@ -173,6 +173,7 @@ public class JobTests : Play
         Assert.Equal(new[] { 1, 1, 1, 1, 1, 2, 2, 2, 2, 3, 4, 7 }, Data.currentDeck);
         Click("StartButton");
         Assert.NotNull(Find("ConfirmInitialDeck"));
+        Assert.Equal(Enumerable.Range(1, 8), BOSSManager.LevelId1);
     }
 
     [Fact]
