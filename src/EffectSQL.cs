@@ -238,8 +238,8 @@ public class EffectSQL : MonoBehaviour
         {
             var spawnedItem = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/BossDefenseDown"), bossAbnormalState);
             spawnedItem.name = "BossDefenseDown";
-            // A new state starts with count and strength 1, while an existing one is set to 2 and
-            // 2.
+            // A new state starts with count and strength 1 and gains 1 of each, while an existing
+            // one gains 2 and 2.
             AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
             AbnormalManager.SetAbnormalStrength(spawnedItem.gameObject, 1);
         }

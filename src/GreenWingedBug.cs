@@ -242,8 +242,8 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         if (status.Lv == 1)
         {
             Debug.Log("毒刺");
-            // With an existing Poisoning, layers and strength are set to 2, or to 1 when
-            // TurnEnd.BossFirstMove is true, because the second call overwrites the first.
+            // The Set calls add: an existing Poisoning gains 2 layers and strength 2, and 1 more
+            // of each when TurnEnd.BossFirstMove is true.
             if (poisoning_ != null)
             {
                 AbnormalManager.SetAbnormalNumber(poisoning_.gameObject, 2);

@@ -220,8 +220,8 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             }
             else if (bossAttackUP == null)
             {
-                // A new AttackUP gets strength 2, while an existing one is set to strength 3 with
-                // one layer.
+                // A new AttackUP starts at strength 1, so adding 2 gives 3, as an existing one gains
+                // 3 and one layer.
                 GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackUP"), bossAbnormalState);
                 go.name = "AttackUP";
                 AbnormalManager.SetAbnormalStrength(go.gameObject, 2);
