@@ -87,8 +87,7 @@ public class GoblinEngineer : MonoBehaviour, IPointerEnterHandler,IPointerExitHa
         battleTakeOutStitches_3 = zone3.transform.Find("TakeOutStitches");
         battleTakeOutStitches_4 = zone4.transform.Find("TakeOutStitches");
         
-        GameObject tmp1 = GameObject.Find("BossAbnormalState");
-        bossAbnormalState = tmp1?.transform;
+        bossAbnormalState = GameObject.Find("BossAbnormalState")?.transform;
         
         BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         
@@ -164,7 +163,6 @@ public class GoblinEngineer : MonoBehaviour, IPointerEnterHandler,IPointerExitHa
         // Waits for the end of the frame so that state changes made earlier in the frame are
         // visible before the turn state is read.
         yield return new WaitForEndOfFrame();
-        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         BattleSystem battleSystem = FindObjectOfType<BattleSystem>();
         // enemyTurnBegin is shared and static. It is set here and cleared only once the state
         // leaves EnemyTurn, so the repeated coroutines from Update fall through during the rest of

@@ -90,7 +90,7 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         poisoning_ = PlayerAbnormalStateZone.transform.Find("Poisoning");
         dodge = GameObject.Find("Dodge")?.transform;
         //获取怪物属性加成
-        BasicAttributes status = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         //获取Boss左侧增益
         bossAttackUP = bossAbnormalState.transform.Find("AttackUP");
         if (bossAttackUP != null)
@@ -122,7 +122,7 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             attackYON = false;
         }
         //根据技能动态获取，显示最终数值
-        if (status.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             if (skillManagement == 1)
             {
@@ -155,7 +155,7 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             // state has left EnemyTurn.
             StartCoroutine(Action());
         }
-        if (status.Lv == 2)
+        if (basicAttributes.Lv == 2)
         {
             RefreshCardDisplay();
             StartCoroutine(Action());
@@ -165,11 +165,10 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     {
 
         yield return new WaitForSeconds(1f);
-        BasicAttributes enemyStates = GetComponent<BasicAttributes>();
         //获取当前游戏状态
-        BattleSystem gameStates = FindObjectOfType<BattleSystem>();
+        BattleSystem battleSystem = FindObjectOfType<BattleSystem>();
         //如果是npc回合
-        if (gameStates.state == BattleState.EnemyTurn && !BasicAttributes.enemyTurnBegin)
+        if (battleSystem.state == BattleState.EnemyTurn && !BasicAttributes.enemyTurnBegin)
         {
             // Set before the skill runs so that the coroutines started on later frames skip this
             // turn.
@@ -205,10 +204,10 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 FindObjectOfType<BattleSystem>().ChangeState(BattleState.PlayerTurn);
             }
             Debug.Log("敌方回合结束");
-            StartCoroutine(gameStates.PlayerTurn());
+            StartCoroutine(battleSystem.PlayerTurn());
             TurnEnd._EnemyTurnEnd = false;
         }
-        else if (gameStates.state != BattleState.EnemyTurn)
+        else if (battleSystem.state != BattleState.EnemyTurn)
         {
             // Clearing the flag outside the enemy turn lets the next enemy turn be taken.
             BasicAttributes.enemyTurnBegin = false;
@@ -218,8 +217,8 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     //高速振翅1
     public void HighSpeedFlappingOfWings1()
     {
-        BasicAttributes status = GetComponent<BasicAttributes>();
-        if (status.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("获得1层强度1闪避");
             // If a Dodge already exists nothing is added, so the dodge does not stack from this
@@ -238,8 +237,8 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     //毒刺
     public void Telson()
     {
-        BasicAttributes status = GetComponent<BasicAttributes>();
-        if (status.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("毒刺");
             // The Set calls add: an existing Poisoning gains 2 layers and strength 2, and 1 more
@@ -282,8 +281,8 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     //高速振翅
     public void HighSpeedFlappingOfWings2()
     {
-        BasicAttributes status = GetComponent<BasicAttributes>();
-        if (status.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("获得1层强度1闪避");
             if (dodge == null)
@@ -334,7 +333,7 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     private void RefreshCardDisplay()
     {
         //获取怪物属性加成
-        BasicAttributes status = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         //刷新
         pointText.text = BasicAttributes.point.ToString(); // 更新文本内容
         pointProText.text = BasicAttributes.pointPro.ToString();
@@ -342,7 +341,7 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         if (EffectText != null)
         {
             //根据等级加载不同的技能文本
-            if (status.Lv == 1)
+            if (basicAttributes.Lv == 1)
             {
                 if (skillManagement == 1)
                 {

@@ -71,7 +71,7 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
 
     void Update()
     {
-        BasicAttributes status = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         handArea = GameObject.Find("Hand area");
 
         bossAbnormalState = GameObject.Find("BossAbnormalState")?.transform;
@@ -102,7 +102,7 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             attackYON = false;
         }
         //根据技能动态获取，显示最终数值
-        if (status.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             if (skillManagement == 1)
             {
@@ -121,7 +121,7 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             RefreshCardDisplay();
             StartCoroutine(Action());
         }
-        else if (status.Lv == 2)
+        else if (basicAttributes.Lv == 2)
         {
             if (skillManagement == 1)
             {
@@ -146,11 +146,10 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     {
 
         yield return new WaitForSeconds(1f);
-        BasicAttributes enemyStates = GetComponent<BasicAttributes>();
         //获取当前游戏状态
-        BattleSystem gameStates = FindObjectOfType<BattleSystem>();
+        BattleSystem battleSystem = FindObjectOfType<BattleSystem>();
         //如果是npc回合
-        if (gameStates.state == BattleState.EnemyTurn && !BasicAttributes.enemyTurnBegin)
+        if (battleSystem.state == BattleState.EnemyTurn && !BasicAttributes.enemyTurnBegin)
         {
             BasicAttributes.enemyTurnBegin = true;
             Debug.Log("敌方回合开始");
@@ -168,10 +167,10 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
                 FindObjectOfType<BattleSystem>().ChangeState(BattleState.PlayerTurn);
             }
             Debug.Log("敌方回合结束");
-            StartCoroutine(gameStates.PlayerTurn());
+            StartCoroutine(battleSystem.PlayerTurn());
             TurnEnd._EnemyTurnEnd = false;
         }
-        else if (gameStates.state != BattleState.EnemyTurn)
+        else if (battleSystem.state != BattleState.EnemyTurn)
         {
             BasicAttributes.enemyTurnBegin = false;
         }
@@ -180,9 +179,9 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     //战斧猛劈
     public void WarhammerStruckForcefully()
     {
-        BasicAttributes status = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         Debug.Log("战斧猛劈");
-        if (status.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             // TurnEnd.TotalPoint is compared against the value this enemy published, which already
             // includes its AttackUP and Passivity bonuses.
@@ -209,8 +208,8 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     //攻击
     public void BloodthirstyRoar()
     {
-        BasicAttributes status = GetComponent<BasicAttributes>();
-        if (status.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("嗜血怒吼");
             if (bossAttackUP != null)
@@ -268,7 +267,6 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     /// </summary>
     private void Passivity()
     {
-        BattleSystem gameStates = FindObjectOfType<BattleSystem>();
         //每掉10血加1点伤害
         if (quondamHP > BasicAttributes.hp)
         {
@@ -310,7 +308,7 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     private void RefreshCardDisplay()
     {
         //获取属性加成
-        BasicAttributes status = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         //刷新
         pointText.text = BasicAttributes.point.ToString(); // 更新文本内容
         pointProText.text = BasicAttributes.pointPro.ToString();
@@ -318,7 +316,7 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
         if (EffectText != null)
         {
             //根据等级加载不同的技能文本
-            if (status.Lv == 1)
+            if (basicAttributes.Lv == 1)
             {
                 if (skillManagement == 1)
                 {

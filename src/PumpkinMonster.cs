@@ -92,7 +92,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         parasitism_2 = Zone2.transform.Find("Poisoning");
         parasitism_3 = Zone3.transform.Find("Poisoning");
         parasitism_4 = Zone4.transform.Find("Poisoning");
-        BasicAttributes ba = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         // Dereferenced without a null check, so a "BossAbnormalState" object must exist in the
         // scene while this boss is active.
         bossAttackUP = bossAbnormalState.transform.Find("AttackUP");
@@ -121,7 +121,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             attackYON = false;
         }
         // 第一等级
-        if (ba.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
 
             if (skillManagement == 1)
@@ -153,7 +153,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             StartCoroutine(Action());
         }
         // 第二等级
-        if (ba.Lv == 2)
+        if (basicAttributes.Lv == 2)
         {
             RefreshCardDisplay();
             StartCoroutine(Action());
@@ -164,7 +164,6 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     {
         // 等待 1 秒
         yield return new WaitForSeconds(1.0f);
-        BasicAttributes ba = GetComponent<BasicAttributes>();
         BattleSystem battleSystem = FindObjectOfType<BattleSystem>();
         // The flag makes one enemy action run per enemy turn even though many coroutines are
         // pending. It is cleared again as soon as any coroutine sees a non-enemy state.
@@ -210,8 +209,8 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     }
     public void Weeding()
     {
-        BasicAttributes sk = GetComponent<BasicAttributes>();
-        if (sk.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("除草");
             // Random.Range with ints excludes the upper bound, so both values fall in 1..4. The
@@ -230,8 +229,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 // "Poisoning" so that Update's Find locates it next frame.
                 if (parasitism_1 == null)
                 {
-                    GameObject prefab1 = Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism");
-                    GameObject parasitism = Instantiate(prefab1, Zone1.transform);
+                    GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone1.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
                     AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
                     AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
@@ -246,8 +244,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             {
                 if (parasitism_2 == null)
                 {
-                    GameObject prefab1 = Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism");
-                    GameObject parasitism = Instantiate(prefab1, Zone2.transform);
+                    GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone2.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
                     AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
                     AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
@@ -262,8 +259,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             {
                 if (parasitism_3 == null)
                 {
-                    GameObject prefab1 = Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism");
-                    GameObject parasitism = Instantiate(prefab1, Zone3.transform);
+                    GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone3.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
                     AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
                     AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
@@ -278,8 +274,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             {
                 if (parasitism_4 == null)
                 {
-                    GameObject prefab1 = Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism");
-                    GameObject parasitism = Instantiate(prefab1, Zone4.transform);
+                    GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone4.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
                     AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
                     AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
@@ -297,8 +292,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             {
                 if (parasitism_1 == null)
                 {
-                    GameObject prefab1 = Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism");
-                    GameObject parasitism = Instantiate(prefab1, Zone1.transform);
+                    GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone1.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
                     AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
                     AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
@@ -313,8 +307,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             {
                 if (parasitism_2 == null)
                 {
-                    GameObject prefab1 = Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism");
-                    GameObject parasitism = Instantiate(prefab1, Zone2.transform);
+                    GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone2.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
                     AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
                     AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
@@ -329,8 +322,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             {
                 if (parasitism_3 == null)
                 {
-                    GameObject prefab1 = Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism");
-                    GameObject parasitism = Instantiate(prefab1, Zone3.transform);
+                    GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone3.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
                     AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
                     AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
@@ -345,8 +337,7 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             {
                 if (parasitism_4 == null)
                 {
-                    GameObject prefab1 = Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism");
-                    GameObject parasitism = Instantiate(prefab1, Zone4.transform);
+                    GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone4.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
                     AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
                     AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
@@ -363,18 +354,18 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     }
     public void SowingPumpkins()
     {
-        BasicAttributes sk = GetComponent<BasicAttributes>();
-        if (sk.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("南瓜播种");
             // Yields 1 or 2 only. Card id 9 or 10 is added to the end of currentDeck1, with no
             // shuffle here.
-            int randomNumber3 = Random.Range(1, 3);
-            if (randomNumber3 == 1)
+            int randomNumber = Random.Range(1, 3);
+            if (randomNumber == 1)
             {
                 BattleSystem.currentDeck1.Add(9);
             }
-            else if (randomNumber3 == 2)
+            else if (randomNumber == 2)
             {
                 BattleSystem.currentDeck1.Add(10);
             }
@@ -453,8 +444,8 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     }
     public void GiantPumpkin()
     {
-        BasicAttributes sk = GetComponent<BasicAttributes>();
-        if (sk.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("巨大南瓜!");
 
@@ -468,7 +459,6 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     //boss的被动
     private void Passivity()
     {
-        BattleSystem battle = FindObjectOfType<BattleSystem>();
         BattleSystem.currentDeck1.Add(9);
         BattleSystem.currentDeck1.Add(10);
     }
@@ -507,14 +497,14 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     private void RefreshCardDisplay()
     {
         // 更新卡牌显示内容
-        BasicAttributes sk = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         pointText.text = BasicAttributes.point.ToString();
         pointProText.text = BasicAttributes.pointPro.ToString();
         // The text prefix means "HP:". The skill description updates only at level 1, so at level
         // 2 it keeps its last text.
         hpText.text = "生命值:" + BasicAttributes.hp.ToString();
 
-        if (EffectText != null && sk.Lv == 1)
+        if (EffectText != null && basicAttributes.Lv == 1)
         {
             if (skillManagement == 1)
             {

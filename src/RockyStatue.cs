@@ -59,7 +59,7 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     // Update is called once per frame
     void Update()
     {
-        BasicAttributes ba = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         bossAbnormalState = GameObject.Find("BossAbnormalState")?.transform;
         // Needs "BossAbnormalState" in the scene. The ?. above only avoids the first dereference,
         // and this line would still throw.
@@ -87,7 +87,7 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
             attackYON = false;
         }
         // 第一等级
-        if (ba.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             //显示抽象强度
             if (skillManagement == 1)
@@ -114,7 +114,7 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
             StartCoroutine(Action());
         }
         // 第二等级
-        if (ba.Lv == 2)
+        if (basicAttributes.Lv == 2)
         {
             //显示抽象强度
             if (skillManagement == 1)
@@ -138,7 +138,6 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     {
         // 等待 1 秒
         yield return new WaitForSeconds(1.0f);
-        BasicAttributes ba = GetComponent<BasicAttributes>();
         BattleSystem battleSystem = FindObjectOfType<BattleSystem>();
         // enemyTurnBegin lets only one of the per-frame coroutines act during an enemy turn.
         if (battleSystem.state == BattleState.EnemyTurn && !BasicAttributes.enemyTurnBegin)
@@ -183,8 +182,8 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     //磐岩魔像的技能
     public void EarthArmor()
     {
-        BasicAttributes sk = GetComponent<BasicAttributes>();
-        if (sk.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("大地护甲");
             // Adds 20 to BattleSystem.Shields, which is a different field from the playerShields
@@ -196,8 +195,8 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     }
     public void RockyPowerfulPunch()
     {
-        BasicAttributes sk = GetComponent<BasicAttributes>();
-        if (sk.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("磐岩重拳");
             skillManagement = 3;
@@ -206,8 +205,8 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     }
     public void PowerfulImpactStrike()
     {
-        BasicAttributes sk = GetComponent<BasicAttributes>();
-        if (sk.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("蓄力震击");
             // Charges with 10 armor. The display text warns that heavy damage comes next turn.
@@ -218,8 +217,8 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     }
     public void EarthquakeTragedy()
     {
-        BasicAttributes sk = GetComponent<BasicAttributes>();
-        if (sk.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("地震践踏");
 
@@ -261,14 +260,14 @@ public class RockyStatue : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
     private void RefreshCardDisplay()
     {
         // 更新卡牌显示内容
-        BasicAttributes sk = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         pointText.text = BasicAttributes.point.ToString();
         pointProText.text = BasicAttributes.pointPro.ToString();
         hpText.text = "生命值:" + BasicAttributes.hp.ToString();
 
         // The effect text is only rewritten at level 1, so at other levels the box keeps whatever
         // text it last had.
-        if (EffectText != null && sk.Lv == 1)
+        if (EffectText != null && basicAttributes.Lv == 1)
         {
             if (skillManagement == 1)
             {

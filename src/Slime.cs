@@ -105,7 +105,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         //玩家流血
         defenseDown_ = PlayerAbnormalStateZone.transform.Find("DefenseDown");//减防御
 
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
         //BOSS状态区
         bossAbnormalState = GameObject.Find("BossAbnormalState")?.transform;
@@ -146,7 +146,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         // Runs every frame while Lv is 1: it copies the current skill's values into the shared
         // static BasicAttributes fields, redraws the card and starts a new Action coroutine, so
         // many coroutines can be pending at once.
-        if (component.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             //敌人回合开始执行
             if (skillManagement == 1)
@@ -185,7 +185,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             RefreshCardDisplay();
             StartCoroutine(Action());
         }
-        if (component.Lv == 2)
+        if (basicAttributes.Lv == 2)
         {
             //敌人回合开始执行
             if (skillManagement == 1)
@@ -212,7 +212,6 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     IEnumerator Action()
     {
         yield return new WaitForSeconds(1);//停顿 
-        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
         BattleSystem battleSystem = FindObjectOfType<BattleSystem>(); // 获取BattleSystem实例
 
@@ -279,14 +278,14 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     //酸液喷射
     public void AcidLiquor()
     {
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
         // Picks one of the four battle zones, 1 to 4, since the upper bound of Random.Range for
         // ints is exclusive.
-        if (component.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
-            int num = UnityEngine.Random.Range(1, 5);
-            if (num == 1)
+            int zoneChoice = UnityEngine.Random.Range(1, 5);
+            if (zoneChoice == 1)
             {
                 if (battleAttackdown_1 != null)
                 {
@@ -306,7 +305,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     AbnormalManager.SetAbnormalNumber(instance.gameObject, 5);
                 }
             }
-            if (num == 2)
+            if (zoneChoice == 2)
             {
                 if (battleAttackdown_2 != null)
                 {
@@ -324,7 +323,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     AbnormalManager.SetAbnormalNumber(instance.gameObject, 5);
                 }
             }
-            if (num == 3)
+            if (zoneChoice == 3)
             {
                 if (battleAttackdown_3 != null)
                 {
@@ -342,7 +341,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     AbnormalManager.SetAbnormalNumber(instance.gameObject, 5);
                 }
             }
-            if (num == 4)
+            if (zoneChoice == 4)
             {
                 if (battleAttackdown_4 != null)
                 {
@@ -370,9 +369,9 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     //撞击
     public void Strike1()
     {
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
-        if (component.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("撞击");
 
@@ -434,9 +433,9 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     //撞击
     public void Strike2()
     {
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
-        if (component.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("撞击");
 
@@ -475,14 +474,14 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 
     private void RefreshCardDisplay()
     {
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
         pointText.text = BasicAttributes.point.ToString();
         pointProText.text = BasicAttributes.pointPro.ToString();
         hpText.text = "生命值:" + BasicAttributes.hp.ToString();
         // Skill text is only set for Lv 1; at other levels the name and effect labels keep their
         // previous text.
-        if (EffectText != null && component.Lv == 1)
+        if (EffectText != null && basicAttributes.Lv == 1)
         {
             if (skillManagement == 1)
             {

@@ -67,7 +67,7 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         attackdown_ = PlayerAbnormalStateZone.transform.Find("AttackDown");//玩家创伤
         bleed_ = PlayerAbnormalStateZone.transform.Find("Bleed");//玩家创伤
 
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
         //BOSS状态区
         bossAbnormalState = GameObject.Find("BossAbnormalState")?.transform;
@@ -102,7 +102,7 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         }
 
 
-        if (component.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             //敌人回合开始执行
             if (skillManagement == 1)
@@ -135,7 +135,7 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             RefreshCardDisplay();
             StartCoroutine(Action());
         }
-        if (component.Lv == 2)
+        if (basicAttributes.Lv == 2)
         {
             //敌人回合开始执行
             if (skillManagement == 1)
@@ -160,7 +160,6 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     IEnumerator Action()
     {
         yield return new WaitForSeconds(1);//停顿 
-        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
         BattleSystem battleSystem = FindObjectOfType<BattleSystem>(); // 获取BattleSystem实例
 
@@ -218,9 +217,9 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     //血牙
     public void Bloodfang1()
     {
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
-        if (component.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             if (bleed_ != null)
             {
@@ -242,9 +241,9 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     //血爪撕扯
     public void BloodClawsTearing()
     {
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
-        if (component.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             // The heal happens whether or not the vampire moves first; the attack debuff is added
             // only when it does.
@@ -375,14 +374,14 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 
     private void RefreshCardDisplay()
     {
-        BasicAttributes component = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
         pointText.text = BasicAttributes.point.ToString();
         pointProText.text = BasicAttributes.pointPro.ToString();
         hpText.text = "生命值:" + BasicAttributes.hp.ToString();
 
         // Labels are written only at Lv 1; at other levels they keep their previous text.
-        if (EffectText != null && component.Lv == 1)
+        if (EffectText != null && basicAttributes.Lv == 1)
         {
             if (skillManagement == 1)
             {

@@ -83,7 +83,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
         battleAttackdown_3 = zone3.transform.Find("AttackDown");
         battleAttackdown_4 = zone4.transform.Find("AttackDown");
         bleed_ = PlayerAbnormalStateZone.transform.Find("Bleed");
-        BasicAttributes BA = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
 
         // The null-conditional only covers Find; if BossAbnormalState is missing, the next line
         // still throws.
@@ -116,7 +116,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
 
         // Runs every frame and starts a new Action coroutine each frame; the enemyTurnBegin flag
         // inside Action makes only one of them act per enemy turn.
-        if (BA.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             if (skillManagement == 1)
             {
@@ -141,7 +141,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
         }
         // Level 2 never changes skillManagement or NumberOfConsecutiveHits, so it keeps whatever
         // the last value was.
-        if (BA.Lv == 2)
+        if (basicAttributes.Lv == 2)
         {
             if (skillManagement == 1)
             {
@@ -170,10 +170,9 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
         // The delay means coroutines started in earlier frames can still reach the check below in
         // the same turn; the flag keeps that to one.
         yield return new WaitForSeconds(1f);
-        BasicAttributes BA = GetComponent<BasicAttributes>();
-        BattleSystem BS = FindObjectOfType<BattleSystem>();
+        BattleSystem battleSystem = FindObjectOfType<BattleSystem>();
         // Claiming the turn first stops later coroutines from running the skill again.
-        if (BS.state == BattleState.EnemyTurn && BasicAttributes.enemyTurnBegin == false)
+        if (battleSystem.state == BattleState.EnemyTurn && BasicAttributes.enemyTurnBegin == false)
         {
 
             BasicAttributes.enemyTurnBegin = true;
@@ -202,12 +201,12 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
             }
 
             Debug.Log("敌方回合结束");
-            StartCoroutine(BS.PlayerTurn());
+            StartCoroutine(battleSystem.PlayerTurn());
             TurnEnd._EnemyTurnEnd = false;
 
 
         }
-        else if (BS.state != BattleState.EnemyTurn)
+        else if (battleSystem.state != BattleState.EnemyTurn)
         {
             BasicAttributes.enemyTurnBegin = false;
         }
@@ -225,9 +224,9 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
     #region 连续爪击
     public void ContinuousClawStrikes()
     {
-        BasicAttributes BA = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         // Only Lv 1 advances the rotation, so at Lv 2 skill 1 repeats.
-        if (BA.Lv == 1)
+        if (basicAttributes.Lv == 1)
         {
             skillManagement = 2;
         }
@@ -237,14 +236,15 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
     #region  野性扑杀
     public void WildHunting()
     {
-        BasicAttributes BA = GetComponent<BasicAttributes>();
-        if (BA.Lv == 1)
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
+        if (basicAttributes.Lv == 1)
         {
             Debug.Log("野性扑杀");
 
-            // Random.Range with ints excludes the upper bound, so i is 1 to 4, one per zone.
-            int i = UnityEngine.Random.Range(1, 5);//随机给予一个给一个战斗区1层强度3攻击力下降
-            if (i == 1)
+            // Random.Range with ints excludes the upper bound, so zoneChoice is 1 to 4, one per
+            // zone.
+            int zoneChoice = UnityEngine.Random.Range(1, 5);//随机给予一个给一个战斗区1层强度3攻击力下降
+            if (zoneChoice == 1)
             {
                 // An existing debuff gets one more stack and its strength set to 3; a new one is
                 // created from the prefab with strength 2 and no stack call.
@@ -268,7 +268,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                     }
                 }
             }
-            if (i == 2)
+            if (zoneChoice == 2)
             {
                 if (battleAttackdown_2 != null)
                 {
@@ -287,7 +287,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                     }
                 }
             }
-            if (i == 3)
+            if (zoneChoice == 3)
             {
                 if (battleAttackdown_3 != null)
                 {
@@ -307,7 +307,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                     }
                 }
             }
-            if (i == 4)
+            if (zoneChoice == 4)
             {
                 if (battleAttackdown_4 != null)
                 {
@@ -369,9 +369,9 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
     /// </summary>
     void Passivity()
     {
-        BattleSystem BS = FindObjectOfType<BattleSystem>();
+        BattleSystem battleSystem = FindObjectOfType<BattleSystem>();
         // Checked only before the enemy turn is claimed; passivityYON keeps it to once a turn.
-        if (TurnEnd.TotalPoint < BasicAttributes.point && BS.state == BattleState.EnemyTurn && BasicAttributes.enemyTurnBegin == false && !passivityYON)
+        if (TurnEnd.TotalPoint < BasicAttributes.point && battleSystem.state == BattleState.EnemyTurn && BasicAttributes.enemyTurnBegin == false && !passivityYON)
         {
             passivityYON = true;
             //如果玩家的牌堆中的牌总攻击力值小于白狼的攻击力，给玩家施加流血状态
@@ -391,7 +391,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                 }
             }
         }
-        else if (BS.state != BattleState.EnemyTurn)
+        else if (battleSystem.state != BattleState.EnemyTurn)
         {
             passivityYON = false;
         }
@@ -440,13 +440,13 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
     /// </summary>
     void RefreshCardDisplay()
     {
-        BasicAttributes BA = GetComponent<BasicAttributes>();
+        BasicAttributes basicAttributes = GetComponent<BasicAttributes>();
         // Shows the static values just written by Update, not this instance's own fields.
         pointText.text = BasicAttributes.point.ToString();
         pointProText.text = BasicAttributes.pointPro.ToString();
         hpText.text = "生命值:" + BasicAttributes.hp.ToString();
         // The skill text updates only at Lv 1; at Lv 2 it keeps the last text shown.
-        if (EffectText != null && BA.Lv == 1)
+        if (EffectText != null && basicAttributes.Lv == 1)
         {
             if(skillManagement == 1)
             {
