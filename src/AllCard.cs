@@ -47,28 +47,26 @@ public class AllCard : MonoBehaviour
     {
         // Clears DeckPanelCard's children, but new cards go under cardParent; the two are only the
         // same if linked in the scene.
-        foreach (Transform TS in DeckPanelCard.transform)
+        foreach (Transform child in DeckPanelCard.transform)
         {
-            Destroy(TS.transform.gameObject);
+            Destroy(child.gameObject);
         }
         for (int i = 0; i < currentDeck.Count; i++)
         {
             // 0 marks an empty deck slot; the reset fills the deck with 200 zeros.
             if (currentDeck[i] != 0)
             {
-                GameObject Combat1Card;
-             
                 // A template is made, its id set, then cloned so the clone starts with that id;
                 // the template is destroyed after.
-                Combat1Card = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
-                Combat1Card.GetComponent<ThisCard>().thisId=currentDeck[i];
-                GameObject Combat1CardCloe = Instantiate(Combat1Card, cardParent.transform);
-                _CardDrag = Combat1CardCloe.GetComponent<CardDrag>();
-                Combat1CardCloe.name = "Card Variant"; ;
+                GameObject temporaryCards = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
+                temporaryCards.GetComponent<ThisCard>().thisId=currentDeck[i];
+                GameObject newCard = Instantiate(temporaryCards, cardParent.transform);
+                _CardDrag = newCard.GetComponent<CardDrag>();
+                newCard.name = "Card Variant";
                 // Dragging is turned off so deck-view cards cannot be dropped into combat zones.
                 _CardDrag.enabled = false;
 
-                Destroy(Combat1Card);
+                Destroy(temporaryCards);
             }
         }
 

@@ -62,14 +62,14 @@ public class BattleDeck : MonoBehaviour
         {
             if (currentDeck1[i] != 0)
             {
-                GameObject Card = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
-                Card.GetComponent<ThisCard>().thisId = currentDeck1[i];
+                GameObject temporaryCards = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
+                temporaryCards.GetComponent<ThisCard>().thisId = currentDeck1[i];
 
-                GameObject Card1 = Instantiate(Card, cardParent.transform);
-                _CardDrag = Card1.GetComponent<CardDrag>();
-                Card1.name = "Card Variant";
+                GameObject newCard = Instantiate(temporaryCards, cardParent.transform);
+                _CardDrag = newCard.GetComponent<CardDrag>();
+                newCard.name = "Card Variant";
                 _CardDrag.enabled = false;
-                Destroy(Card);
+                Destroy(temporaryCards);
             }
         }
 

@@ -140,15 +140,15 @@ public class BattleSystem : MonoBehaviour
             currentDeck1[randomIndex] = 0;
 
             // 实例化卡牌预制体
-            GameObject Card = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
+            GameObject temporaryCards = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
             // 在实例化后立即设置卡牌ID
-            ThisCard cardScript = Card.GetComponent<ThisCard>();
+            ThisCard cardScript = temporaryCards.GetComponent<ThisCard>();
             cardScript.thisId = value;
             // 设置实例化对象名称
-            GameObject Cards = Instantiate(Card, handArea.transform);            
+            GameObject newCard = Instantiate(temporaryCards, handArea.transform);            
             // The name is set so the clone does not carry the "(Clone)" suffix.
-            Cards.name = "Card Variant";
-            Destroy(Card);
+            newCard.name = "Card Variant";
+            Destroy(temporaryCards);
         }
     }
 

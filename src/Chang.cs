@@ -119,11 +119,11 @@ public class Chang : MonoBehaviour
             if (initialDeck[i] != 0)
             {
                 Transform parentTransform = confirmInitialDeck.transform.Find("Card");
-                GameObject tag = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
-                tag.GetComponent<ThisCard>().thisId = initialDeck[i];
-                var spawnedItem = Instantiate(tag, parentTransform.transform);
-                spawnedItem.name = "Card Variant";
-                Destroy(tag);
+                GameObject temporaryCards = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
+                temporaryCards.GetComponent<ThisCard>().thisId = initialDeck[i];
+                var newCard = Instantiate(temporaryCards, parentTransform.transform);
+                newCard.name = "Card Variant";
+                Destroy(temporaryCards);
             }
         }
     }

@@ -300,7 +300,7 @@ public class EffectSQL : MonoBehaviour
         {
             // Counts zero entries; when every entry is zero, the discard pile's nonzero ids become
             // the new deck.
-            int noZeroCount = 0;
+            int zeroCount = 0;
             List<int> notZeroIndices = new List<int>();
             for (int j = 0; j < BattleSystem.currentDeck1.Count; j++)
             {
@@ -310,8 +310,8 @@ public class EffectSQL : MonoBehaviour
                 }
                 if (BattleSystem.currentDeck1[j] == 0)
                 {
-                    noZeroCount++;
-                    if (noZeroCount == BattleSystem.currentDeck1.Count)
+                    zeroCount++;
+                    if (zeroCount == BattleSystem.currentDeck1.Count)
                     {
                         // The rebuilt deck holds no zeros, so every index is valid.
                         BattleSystem.currentDeck1 = DataManager.Instance.gameData.currentDiscardPocket.Where(id => id != 0).ToList();
@@ -338,12 +338,12 @@ public class EffectSQL : MonoBehaviour
 
             // A template is set up with the drawn id, copied into the hand, then destroyed, so the
             // copy's Start sees thisId already set.
-            GameObject tag = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
-            tag.GetComponent<ThisCard>().thisId = randomValue; 
+            GameObject temporaryCards = Instantiate(Resources.Load<GameObject>("Prefabs/Card Variant"));
+            temporaryCards.GetComponent<ThisCard>().thisId = randomValue; 
 
-            var spawnedItem = Instantiate(tag, handArea);
-            spawnedItem.name = "Card Variant";
-            Destroy(tag);
+            var newCard = Instantiate(temporaryCards, handArea);
+            newCard.name = "Card Variant";
+            Destroy(temporaryCards);
         }
     }
 

@@ -458,7 +458,7 @@ public class TurnEnd : MonoBehaviour
         // The reward selector is created only once per component, even if Won runs again.
         if (!oneSelectCard)
         {
-            GameObject AP = Instantiate(Resources.Load<GameObject>("Prefabs/SelectCard"), WinPanelAlignment.transform); AP.name = "SelectCard";//调用对齐预制体实例化方法
+            GameObject selectCard = Instantiate(Resources.Load<GameObject>("Prefabs/SelectCard"), WinPanelAlignment.transform); selectCard.name = "SelectCard";//调用对齐预制体实例化方法
             oneSelectCard = true;
         }
         //重置玩家护盾   
