@@ -47,7 +47,6 @@ public class ArchiveRelated : MonoBehaviour
     /// </summary>
     public static void DeleteData()
     {
-        GameData data = new GameData();
         DataManager.DeleteSaveFile(PLAYER_DATA);
     }
 }

@@ -60,7 +60,6 @@ public class AttackDown : MonoBehaviour
     public void detect()
     {
         Debug.Log("攻击力减少");
-        TurnEnd turnEnd = FindObjectOfType<TurnEnd>();
         // The parent name must match exactly; any other parent makes the effect do nothing.
         if (parent.name == "PlayerAbnormalStateZone")
         {

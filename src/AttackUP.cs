@@ -60,7 +60,6 @@ public class AttackUP : MonoBehaviour
     public void detect()
     {
         Debug.Log("攻击力上升");
-        TurnEnd turnEnd = FindObjectOfType<TurnEnd>();
         // Parent names are matched exactly; an unmatched parent gives no boost.
         if (parent.name == "PlayerAbnormalStateZone")
         {

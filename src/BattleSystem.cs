@@ -43,8 +43,8 @@ public class BattleSystem : MonoBehaviour
     }
     void Update()
     {
-        // The hand refills from saved data every frame, so any change to playerHP made elsewhere
-        // is overwritten unless it was written back to gameData.
+        // playerHP is reloaded from saved data every frame, so any change to it made elsewhere is
+        // overwritten unless it was written back to gameData.
         playerHP = DataManager.Instance.gameData.playerHp;
         playerHPtext.text = playerHP.ToString();
         playerShieldstext.text = "我方护甲值:" + playerShields.ToString();

@@ -58,8 +58,6 @@ public class CardDrag : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDrag
     // Update is called once per frame
     void Update()
     {
-
-        Vector2 mousePos = Input.mousePosition;
     }
 
 

@@ -69,8 +69,7 @@ public class Forward : MonoBehaviour
         _targetChild9 = GameObject.Find("Progress9");
         while (true)
         {
-            TriggerEvent _TriggerEvent = GetComponent<TriggerEvent>(); // 获取脚本引用
-            BOSSManager _BossManager = GetComponent<BOSSManager>(); // 获取脚本引用
+            BOSSManager bossManager = GetComponent<BOSSManager>(); // 获取脚本引用
 
             // Checks the whole subtree, so the marker counts as at a stop even when nested deeper.
             if (HasChildInTree(_progress1, _targetChild) == true)
@@ -81,7 +80,7 @@ public class Forward : MonoBehaviour
                     // Confirm.YON is cleared first so only a confirmation given after this point
                     // lets the wait end.
                     Confirm.YON = false;
-                    _BossManager.BOSSGenerate();//Boss生成判断
+                    bossManager.BOSSGenerate();//Boss生成判断
                     // Waits until the event panel is closed and the player confirms.
                     yield return new WaitUntil(() => EventSQL.YON == false && Confirm.YON == true);
                     // The next location is saved before the scene load so the marker returns one
@@ -115,7 +114,7 @@ public class Forward : MonoBehaviour
                 {
                     _isEventProcessing = true;
                     Confirm.YON = false;
-                    _BossManager.BOSSGenerate();//Boss生成判断
+                    bossManager.BOSSGenerate();//Boss生成判断
                     yield return new WaitUntil(() => EventSQL.YON == false && Confirm.YON == true);
                     DataManager.Instance.gameData.currentLocation = 13;
                     EventSQL.War();
@@ -139,7 +138,7 @@ public class Forward : MonoBehaviour
                 {
                     _isEventProcessing = true;
                     Confirm.YON = false;
-                    _BossManager.BOSSGenerate();//Boss生成判断
+                    bossManager.BOSSGenerate();//Boss生成判断
                     yield return new WaitUntil(() => EventSQL.YON == false && Confirm.YON == true);
                     DataManager.Instance.gameData.currentLocation = 14;
                     EventSQL.War();
@@ -163,7 +162,7 @@ public class Forward : MonoBehaviour
                 {
                     _isEventProcessing = true;
                     Confirm.YON = false;
-                    _BossManager.BOSSGenerate();//Boss生成判断
+                    bossManager.BOSSGenerate();//Boss生成判断
                     yield return new WaitUntil(() => EventSQL.YON == false && Confirm.YON == true);
                     DataManager.Instance.gameData.currentLocation = 15;
                     EventSQL.War();
@@ -187,7 +186,7 @@ public class Forward : MonoBehaviour
                 {
                     _isEventProcessing = true;
                     Confirm.YON = false;
-                    _BossManager.BOSSGenerate();//Boss生成判断
+                    bossManager.BOSSGenerate();//Boss生成判断
                     yield return new WaitUntil(() => EventSQL.YON == false && Confirm.YON == true);
                     DataManager.Instance.gameData.currentLocation = 16;
                     EventSQL.War();
@@ -211,7 +210,7 @@ public class Forward : MonoBehaviour
                 {
                     _isEventProcessing = true;
                     Confirm.YON = false;
-                    _BossManager.BOSSGenerate();//Boss生成判断
+                    bossManager.BOSSGenerate();//Boss生成判断
                     yield return new WaitUntil(() => EventSQL.YON == false && Confirm.YON == true);
                     DataManager.Instance.gameData.currentLocation = 17;
                     EventSQL.War();

@@ -227,7 +227,6 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             }
 
             //随机弃1张牌
-            handArea.GetComponentsInChildren<Transform>();
             var childCount = handArea.transform.childCount;
             // The cycle advances before the empty-hand check, so the skill rotation continues even
             // when there is no card to discard.

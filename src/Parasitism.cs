@@ -56,7 +56,6 @@ public class Parasitism : MonoBehaviour
     // 对应位置没有出牌或点数不超过3时扣血
     public void detect()
     {
-        TurnEnd turnEnd = FindObjectOfType<TurnEnd>();
         // Exactly one slot is checked, chosen by the parent name; an unknown parent does nothing.
         if (parentTransform.name == "Zone1")
         {

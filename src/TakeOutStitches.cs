@@ -64,7 +64,6 @@ public class TakeOutStitches : MonoBehaviour
     // 对应位置出牌且点数为0时拆线
     public void detect()
     {
-        TurnEnd turnEnd = FindObjectOfType<TurnEnd>();
         if (parent.name == "Zone1")
         {
             // Only a card actually in that slot with exactly 0 points removes the stitch.

@@ -92,13 +92,13 @@ public class TurnEnd : MonoBehaviour
         Debug.Log("执行卡牌效果");
         // 1.检测所有卡牌槽位上是否有卡牌 
         var Card_1 = GetCardEffect(MyCombatZone1.transform);
-        if (Card_1 == null) { CardPoint_1 = 0; } else { CardPoint_1 = 0;CardPoint_1 = Card_1.point; }
+        if (Card_1 == null) { CardPoint_1 = 0; } else { CardPoint_1 = Card_1.point; }
         var Card_2 = GetCardEffect(MyCombatZone2.transform);
-        if (Card_2 == null) { CardPoint_2 = 0; } else { CardPoint_2 = 0; CardPoint_2 = Card_2.point; }
+        if (Card_2 == null) { CardPoint_2 = 0; } else { CardPoint_2 = Card_2.point; }
         var Card_3 = GetCardEffect(MyCombatZone3.transform);
-        if (Card_3 == null) { CardPoint_3 = 0; } else { CardPoint_3 = 0;CardPoint_3 = Card_3.point; }
+        if (Card_3 == null) { CardPoint_3 = 0; } else { CardPoint_3 = Card_3.point; }
         var Card_4 = GetCardEffect(MyCombatZone4.transform);
-        if (Card_4 == null) { CardPoint_4 = 0; } else { CardPoint_4 = 0;CardPoint_4 = Card_4.point; }
+        if (Card_4 == null) { CardPoint_4 = 0; } else { CardPoint_4 = Card_4.point; }
         // 2.按列顺序执行效果
         if (Card_1 != null)
         {
@@ -126,8 +126,8 @@ public class TurnEnd : MonoBehaviour
         TotalPoint = CardPoint_1 + CardPoint_2 + CardPoint_3 + CardPoint_4;//总点数运算
         TotalPoint3 = CardPoint_1 + CardPoint_2 + CardPoint_3;//三行时总点数运算
         Battle();//进入战斗
-        // A win or loss hides the cards and resets the discard pile inside Battle. The check on
-        // line 324 then skips discarding, so those cards are not added to the fresh pile.
+        // A win or loss hides the cards and resets the discard pile inside Battle. The check
+        // below then skips discarding, so those cards are not added to the fresh pile.
         _EnemyTurnEnd = true;
         yield return new WaitForSeconds(0.1f);//等待战斗结束
         
@@ -357,32 +357,23 @@ public class TurnEnd : MonoBehaviour
         var Card_4 = GetCardEffect(MyCombatZone4.transform);
         int Card_1Id;
         //获取所有卡牌Id
-        if (Card_1 == null) { Card_1Id = 0; } else { Card_1Id = Card_1.id; }
+        if (Card_1 == null) { Card_1Id = EMPTY_SLOT; } else { Card_1Id = Card_1.id; }
         int Card_2Id;
-        if (Card_2 == null) { Card_2Id = 0; } else { Card_2Id = Card_2.id; }
+        if (Card_2 == null) { Card_2Id = EMPTY_SLOT; } else { Card_2Id = Card_2.id; }
         int Card_3Id;
-        if (Card_3 == null) { Card_3Id = 0; } else { Card_3Id = Card_3.id; }
+        if (Card_3 == null) { Card_3Id = EMPTY_SLOT; } else { Card_3Id = Card_3.id; }
         int Card_4Id;
-        if (Card_4 == null) { Card_4Id = 0; } else { Card_4Id = Card_4.id; }
+        if (Card_4 == null) { Card_4Id = EMPTY_SLOT; } else { Card_4Id = Card_4.id; }
         // 创建需要处理的卡牌ID数组
         int[] cardIdsToDiscard = new int[] {Card_1Id, Card_2Id, Card_3Id, Card_4Id};
-
-        #region 整理弃牌区ID（忽略0）的代码
-        var idsToAdd = new List<int>(4);
-        foreach (int id in cardIdsToDiscard)
-        {
-            if (id != 0) idsToAdd.Add(id);
-        }
-        #endregion
 
         // 将卡牌ID填入弃牌区空缺位置
         int processedIndex = 0;
         // Empty (0) entries in the discard pile are filled with the four slot ids in order. An
-        // empty slot writes 0, which leaves the entry free. idsToAdd is built but not used in this
-        // loop.
+        // empty slot writes 0, which leaves the entry free.
         for (int i = 0; i < DataManager.Instance.gameData.currentDiscardPocket.Count && processedIndex < cardIdsToDiscard.Length; i++)
         {
-            if (DataManager.Instance.gameData.currentDiscardPocket[i] == 0)
+            if (DataManager.Instance.gameData.currentDiscardPocket[i] == EMPTY_SLOT)
             {
                 DataManager.Instance.gameData.currentDiscardPocket[i] = cardIdsToDiscard[processedIndex];
                 processedIndex++;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the small value types, services and attributes that the game's
-// scripts call (vectors, Debug, Random, Resources, Application, JsonUtility, Time, Input, Sprite,
+// scripts call (vectors, Debug, Random, Resources, Application, JsonUtility, Time, Sprite,
 // Canvas, yield instructions).
 using System;
 using System.IO;
@@ -71,11 +71,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time;
-    }
-
-    public static class Input
-    {
-        public static Vector3 mousePosition;
     }
 
     /// <summary>A blank placeholder: the game's art is missing.</summary>
