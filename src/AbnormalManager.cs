@@ -89,7 +89,7 @@ public class AbnormalManager : MonoBehaviour
         Debug.Log(string.Format("已销毁{0}个异常状态", destroyedCount));
     }
     
-    // 添加用于存储待销毁物体的列表
+    // 用于存储待销毁物体的列表
     private List<GameObject> objectsToDestroy = new List<GameObject>();
     
     /// <summary>

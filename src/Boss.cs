@@ -1,5 +1,5 @@
 using UnityEngine;
-using System; // 添加这行代码引入System命名空间
+using System;
 
 public class Boss : MonoBehaviour
 {

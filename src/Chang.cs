@@ -34,7 +34,7 @@ public class Chang : MonoBehaviour
 
 
     private UnityEngine.SceneManagement.Scene scene;
-    public string sceneName; // 添加公共属性用于显示
+    public string sceneName; // 用于显示的公共属性
     public static string sceneName1;
     private static Chang _instance;
     private GameObject confirmInitialDeck;

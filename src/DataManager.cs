@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
 
-// 新增GameData结构
+// GameData结构
 [System.Serializable]
 public class GameData
 {
@@ -62,7 +62,7 @@ public class DataManager : MonoBehaviour
         }
     }
 
-    // 保存Json存档（含所有新增数据）
+    // 保存Json存档
     public static void SaveByJson(string saveFileName, object data)
     {
         // JsonUtility writes only public serializable fields, so every field of GameData that must
@@ -90,5 +90,5 @@ public class DataManager : MonoBehaviour
         File.Delete(path);
     }
 
-    public GameData gameData = new GameData(); // 新增游戏数据
+    public GameData gameData = new GameData(); // 游戏数据
 }

@@ -13,7 +13,7 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 {
     public int id = 2;
     public string effectName = "绿翅虫";
-    public string description; // 添加描述属性
+    public string description; // 描述属性
     public TextMeshProUGUI hpText;
     public TextMeshProUGUI pointText;
     public TextMeshProUGUI pointProText;

@@ -166,7 +166,7 @@ public class ThisCard : MonoBehaviour
         Destroy(this.gameObject);
     }
 
-    // 添加一个公共属性来访问thisId
+    // 访问thisId的公共属性
     public int ThisId
     {
         get { return thisId; }
@@ -181,7 +181,7 @@ public class ThisCard : MonoBehaviour
         }
     }
 
-    // 添加随机初始化方法
+    // 随机初始化方法
     public void ReinitializeWithRandomID()
     {
         // The int Range excludes its maximum and starts at 1, so any row but row 0 can be picked,

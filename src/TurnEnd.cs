@@ -197,7 +197,7 @@ public class TurnEnd : MonoBehaviour
                         // Damage beyond the shield goes on to hit health. With 3 shield and 7
                         // damage, the shield ends at -4, so health falls by 4 and the shield is
                         // set back to 0.
-                        BattleSystem.playerHP += BattleSystem.playerShields;//优化达到盾少时溢出的伤害继续攻击血量
+                        BattleSystem.playerHP += BattleSystem.playerShields;//盾少时溢出的伤害继续攻击血量
                         BattleSystem.playerShields = 0;
                         DataManager.Instance.gameData.playerHp = BattleSystem.playerHP;
                         WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
@@ -238,7 +238,7 @@ public class TurnEnd : MonoBehaviour
                     }
                     if (BattleSystem.Shields < 0)
                     {
-                        BasicAttributes.hp += BattleSystem.Shields;//优化达到盾少时溢出的伤害继续攻击血量
+                        BasicAttributes.hp += BattleSystem.Shields;//盾少时溢出的伤害继续攻击血量
                         BattleSystem.Shields = 0;
                         WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
                     }
@@ -281,7 +281,7 @@ public class TurnEnd : MonoBehaviour
                     }
                     if (BattleSystem.Shields < 0)
                     {
-                        BasicAttributes.hp += BattleSystem.Shields;//优化达到盾少时溢出的伤害继续攻击血量
+                        BasicAttributes.hp += BattleSystem.Shields;//盾少时溢出的伤害继续攻击血量
                         BattleSystem.Shields = 0;
                         WinOrLoseJudgment();
                     }
@@ -326,7 +326,7 @@ public class TurnEnd : MonoBehaviour
                     }
                     if (BattleSystem.playerShields < 0)
                     {
-                        BattleSystem.playerHP += BattleSystem.playerShields;//优化达到盾少时溢出的伤害继续攻击血量
+                        BattleSystem.playerHP += BattleSystem.playerShields;//盾少时溢出的伤害继续攻击血量
                         BattleSystem.playerShields = 0;
                         DataManager.Instance.gameData.playerHp = BattleSystem.playerHP;
                         WinOrLoseJudgment(); //WinOrLose方法判断胜负方法
@@ -390,7 +390,7 @@ public class TurnEnd : MonoBehaviour
         var combatZone3 = MyCombatZone3.transform;
         var combatZone4 = MyCombatZone4.transform;
         //销毁战斗区域中的所有卡牌对象 
-        #region 采用反向循环和原地销毁提高稳定性的重构代码
+        #region 反向循环原地销毁
         for (int i = combatZone1.childCount - 1; i >= 0; i--)
         {
             Destroy(combatZone1.GetChild(i).gameObject);
@@ -426,7 +426,7 @@ public class TurnEnd : MonoBehaviour
         var combatZone3 = MyCombatZone3.transform;
         var combatZone4 = MyCombatZone4.transform;
         //销毁战斗区域中的所有卡牌对象  
-        #region 采用反向循环和原地销毁提高稳定性的重构代码
+        #region 反向循环原地销毁
         for (int i = combatZone1.childCount - 1; i >= 0; i--)
         {
             Destroy(combatZone1.GetChild(i).gameObject);
@@ -469,7 +469,7 @@ public class TurnEnd : MonoBehaviour
         var combatZone3 = MyCombatZone3.transform;
         var combatZone4 = MyCombatZone4.transform;
         //销毁战斗区域中的所有卡牌对象    
-        #region 采用反向循环和原地销毁提高稳定性的重构代码
+        #region 反向循环原地销毁
         for (int i = combatZone1.childCount - 1; i >= 0; i--)
         {
             Destroy(combatZone1.GetChild(i).gameObject);
