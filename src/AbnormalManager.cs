@@ -96,16 +96,16 @@ public class AbnormalManager : MonoBehaviour
     /// 增加指定异常状态对象的number值
     /// </summary>
     /// <param name="abnormalObject">异常状态GameObject</param>
-    /// <param name="newNumber">增加的数量</param>
-    public static void SetAbnormalNumber(GameObject abnormalObject, int newNumber)
+    /// <param name="addedNumber">增加的数量</param>
+    public static void AddAbnormalNumber(GameObject abnormalObject, int addedNumber)
     {
         // Adds to the current stack count instead of replacing it, e.g. 2 plus 3 gives 5. Objects
         // without an AbnormalInformation are ignored.
         AbnormalInformation abnormalInfo = abnormalObject.GetComponent<AbnormalInformation>();
         if (abnormalInfo != null)
         {
-            abnormalInfo.number += newNumber;
-            Debug.Log(string.Format("已增加{0}的层数为: {1}", abnormalObject.name, newNumber));
+            abnormalInfo.number += addedNumber;
+            Debug.Log(string.Format("已增加{0}的层数为: {1}", abnormalObject.name, addedNumber));
         }
     }
 
@@ -113,13 +113,13 @@ public class AbnormalManager : MonoBehaviour
     /// Adds to strength instead of replacing it; a negative value lowers it, and strength 0 or less
     /// removes the icon on the next countdown.
     /// </summary>
-    public static void SetAbnormalStrength(GameObject abnormalObject, int newStrength)
+    public static void AddAbnormalStrength(GameObject abnormalObject, int addedStrength)
     {
         AbnormalInformation abnormalInfo = abnormalObject.GetComponent<AbnormalInformation>();
         if (abnormalInfo != null)
         {
-            abnormalInfo.strength = abnormalInfo.strength + newStrength;
-            Debug.Log(string.Format("已增加{0}的层数为: {1}", abnormalObject.name, newStrength));
+            abnormalInfo.strength = abnormalInfo.strength + addedStrength;
+            Debug.Log(string.Format("已增加{0}的层数为: {1}", abnormalObject.name, addedStrength));
         }
     }
 }

@@ -240,55 +240,55 @@ public class EffectSQL : MonoBehaviour
             spawnedItem.name = "BossDefenseDown";
             // A new state starts with count and strength 1 and gains 1 of each, while an existing
             // one gains 2 and 2.
-            AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
-            AbnormalManager.SetAbnormalStrength(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalStrength(spawnedItem.gameObject, 1);
         }
         else if (bossDefenseDown != null)
         {
-            AbnormalManager.SetAbnormalNumber(bossDefenseDown.gameObject, 2);
-            AbnormalManager.SetAbnormalStrength(bossDefenseDown.gameObject, 2);
+            AbnormalManager.AddAbnormalNumber(bossDefenseDown.gameObject, 2);
+            AbnormalManager.AddAbnormalStrength(bossDefenseDown.gameObject, 2);
         }
     }
 
     public void StrengBody(ThisCard card)
     {
         Debug.Log("获得2层强度1攻击力上升，2层强度1防御力上升，2层强度1获得护甲值上升");
-        // Each of the three player buffs is handled on its own: spawned with count 1 if missing,
-        // or set to count 2 and strength 1 if found.
+        // Each of the three player buffs is handled on its own: spawned and given 1 more count if
+        // missing, or given 2 more counts and 1 more strength if found.
         if(attackUP == null)
         {
             var spawnedItem = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackUP"), playerAbnormalStateZone);
             spawnedItem.name = "AttackUP";
-            AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(spawnedItem.gameObject, 1);
         }
         else if(attackUP != null)
         {
-            AbnormalManager.SetAbnormalNumber(attackUP.gameObject, 2);
-            AbnormalManager.SetAbnormalStrength(attackUP.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(attackUP.gameObject, 2);
+            AbnormalManager.AddAbnormalStrength(attackUP.gameObject, 1);
         }
 
         if (defenseUP == null)
         {
             var spawnedItem = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/DefenseUP"), playerAbnormalStateZone);
             spawnedItem.name = "DefenseUP";
-            AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(spawnedItem.gameObject, 1);
         }
         else if (defenseUP != null)
         {
-            AbnormalManager.SetAbnormalNumber(defenseUP.gameObject, 2);
-            AbnormalManager.SetAbnormalStrength(defenseUP.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(defenseUP.gameObject, 2);
+            AbnormalManager.AddAbnormalStrength(defenseUP.gameObject, 1);
         }
 
         if (gainArmorUP == null)
         {
             var spawnedItem = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/GainArmorUP"), playerAbnormalStateZone);
             spawnedItem.name = "GainArmorUP";
-            AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(spawnedItem.gameObject, 1);
         }
         else if (gainArmorUP != null)
         {
-            AbnormalManager.SetAbnormalNumber(gainArmorUP.gameObject, 2);
-            AbnormalManager.SetAbnormalStrength(gainArmorUP.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(gainArmorUP.gameObject, 2);
+            AbnormalManager.AddAbnormalStrength(gainArmorUP.gameObject, 1);
         }
     }
 
@@ -355,12 +355,12 @@ public class EffectSQL : MonoBehaviour
         {
             var spawnedItem = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackDown"), playerAbnormalStateZone);
             spawnedItem.name = "AttackDown";
-            AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(spawnedItem.gameObject, 1);
         }
         else if (attackDown != null)
         {
-            AbnormalManager.SetAbnormalNumber(attackDown.gameObject, 2);
-            AbnormalManager.SetAbnormalStrength(attackDown.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(attackDown.gameObject, 2);
+            AbnormalManager.AddAbnormalStrength(attackDown.gameObject, 1);
         }
     }
 
@@ -371,12 +371,12 @@ public class EffectSQL : MonoBehaviour
         {
             var spawnedItem = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/DefenseDown"), playerAbnormalStateZone);
             spawnedItem.name = "DefenseDown";
-            AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(spawnedItem.gameObject, 1);
         }
         else if (defenseDown != null)
         {
-            AbnormalManager.SetAbnormalNumber(defenseDown.gameObject, 2);
-            AbnormalManager.SetAbnormalStrength(defenseDown.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(defenseDown.gameObject, 2);
+            AbnormalManager.AddAbnormalStrength(defenseDown.gameObject, 1);
         }
     }
 
@@ -388,24 +388,24 @@ public class EffectSQL : MonoBehaviour
         {
             var spawnedItem = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackDown"), playerAbnormalStateZone);
             spawnedItem.name = "AttackDown";
-            AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(spawnedItem.gameObject, 1);
         }
         else if (attackDown != null)
         {
-            AbnormalManager.SetAbnormalNumber(attackDown.gameObject, 2);
-            AbnormalManager.SetAbnormalStrength(attackDown.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(attackDown.gameObject, 2);
+            AbnormalManager.AddAbnormalStrength(attackDown.gameObject, 1);
         }
 
         if (defenseDown == null)
         {
             var spawnedItem = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/DefenseDown"), playerAbnormalStateZone);
             spawnedItem.name = "DefenseDown";
-            AbnormalManager.SetAbnormalNumber(spawnedItem.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(spawnedItem.gameObject, 1);
         }
         else if (defenseDown != null)
         {
-            AbnormalManager.SetAbnormalNumber(defenseDown.gameObject, 2);
-            AbnormalManager.SetAbnormalStrength(defenseDown.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(defenseDown.gameObject, 2);
+            AbnormalManager.AddAbnormalStrength(defenseDown.gameObject, 1);
         }
     }
 

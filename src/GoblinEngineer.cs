@@ -206,9 +206,9 @@ public class GoblinEngineer : MonoBehaviour, IPointerEnterHandler,IPointerExitHa
     }
     
     /// <summary>
-    /// If the player already carries a bomb, it is set to 2 stacks at strength 25. The first
-    /// TakeOutStitches found, searching zones 1 to 4 in order, is also set to 2. If there is no
-    /// bomb yet, stitches are placed and a new bomb is created with 1 stack at strength 24.
+    /// If the player already carries a bomb, it gains 2 stacks and 25 strength. The first
+    /// TakeOutStitches found, searching zones 1 to 4 in order, also gains 2 stacks. If there is no
+    /// bomb yet, stitches are placed and a new bomb gains 1 stack and 24 strength.
     /// </summary>
     public void Goblinbomb()
     {
@@ -222,22 +222,22 @@ public class GoblinEngineer : MonoBehaviour, IPointerEnterHandler,IPointerExitHa
                 {
                     // Only one zone's stitches are updated. The else-if chain stops at the first
                     // zone that has one.
-                    AbnormalManager.SetAbnormalNumber(battleTakeOutStitches_1.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(battleTakeOutStitches_1.gameObject, 2);
                 }
                 else if (battleTakeOutStitches_2 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(battleTakeOutStitches_2.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(battleTakeOutStitches_2.gameObject, 2);
                 }
                 else if (battleTakeOutStitches_3 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(battleTakeOutStitches_3.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(battleTakeOutStitches_3.gameObject, 2);
                 }
                 else if (battleTakeOutStitches_4 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(battleTakeOutStitches_4.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(battleTakeOutStitches_4.gameObject, 2);
                 }
-                AbnormalManager.SetAbnormalNumber(goblinbomb_.gameObject, 2);
-                AbnormalManager.SetAbnormalStrength(goblinbomb_.gameObject, 25);
+                AbnormalManager.AddAbnormalNumber(goblinbomb_.gameObject, 2);
+                AbnormalManager.AddAbnormalStrength(goblinbomb_.gameObject, 25);
             }
             else if (goblinbomb_ == null)
             {
@@ -246,8 +246,8 @@ public class GoblinEngineer : MonoBehaviour, IPointerEnterHandler,IPointerExitHa
                 GameObject goblinbomb = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Goblinbomb"), PlayerAbnormalStateZone.transform);
                 // Named so that the Find("Goblinbomb") in Update picks it up on later turns.
                 goblinbomb.name = "Goblinbomb";
-                AbnormalManager.SetAbnormalNumber(goblinbomb.gameObject, 1);
-                AbnormalManager.SetAbnormalStrength(goblinbomb.gameObject, 24);
+                AbnormalManager.AddAbnormalNumber(goblinbomb.gameObject, 1);
+                AbnormalManager.AddAbnormalStrength(goblinbomb.gameObject, 24);
             }
             
             skillManagement = 2;
@@ -275,7 +275,7 @@ public class GoblinEngineer : MonoBehaviour, IPointerEnterHandler,IPointerExitHa
             BattleSystem.Shields += 12;
             GameObject bossDefenseUP = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/BossDefenseUP"), bossAbnormalState);
             bossDefenseUP.name = "BossDefenseUP";
-            AbnormalManager.SetAbnormalNumber(bossDefenseUP.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(bossDefenseUP.gameObject, 1);
             
             skillManagement = 4;
         }
@@ -305,49 +305,49 @@ public class GoblinEngineer : MonoBehaviour, IPointerEnterHandler,IPointerExitHa
             // The name must stay "TakeOutStitches" because Update finds the zone statuses by that
             // exact name.
             battleTakeOutStitches.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches.gameObject, 1);
             GameObject battleTakeOutStitches1 = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone3.transform);
             battleTakeOutStitches1.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches1.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches1.gameObject, 1);
             GameObject battleTakeOutStitches2 = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone4.transform);
             battleTakeOutStitches2.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches2.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches2.gameObject, 1);
         }
         else if (zoneChoice == 2)
         {
             GameObject battleTakeOutStitches = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone1.transform);
             battleTakeOutStitches.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches.gameObject, 1);
             GameObject battleTakeOutStitches1 = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone3.transform);
             battleTakeOutStitches1.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches1.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches1.gameObject, 1);
             GameObject battleTakeOutStitches2 = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone4.transform);
             battleTakeOutStitches2.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches2.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches2.gameObject, 1);
         }
         else if (zoneChoice == 3)
         {
             GameObject battleTakeOutStitches = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone1.transform);
             battleTakeOutStitches.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches.gameObject, 1);
             GameObject battleTakeOutStitches1 = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone2.transform);
             battleTakeOutStitches1.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches1.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches1.gameObject, 1);
             GameObject battleTakeOutStitches2 = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone4.transform);
             battleTakeOutStitches2.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches2.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches2.gameObject, 1);
         }
         else if (zoneChoice == 4)
         {
             GameObject battleTakeOutStitches = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone1.transform);
             battleTakeOutStitches.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches.gameObject, 1);
             GameObject battleTakeOutStitches1 = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone2.transform);
             battleTakeOutStitches1.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches1.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches1.gameObject, 1);
             GameObject battleTakeOutStitches2 = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/TakeOutStitches"), zone3.transform);
             battleTakeOutStitches2.name = "TakeOutStitches";
-            AbnormalManager.SetAbnormalNumber(battleTakeOutStitches2.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(battleTakeOutStitches2.gameObject, 1);
         }
     }
     

@@ -241,16 +241,16 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         if (basicAttributes.Lv == 1)
         {
             Debug.Log("毒刺");
-            // The Set calls add: an existing Poisoning gains 2 layers and strength 2, and 1 more
+            // An existing Poisoning gains 2 layers and strength 2, and 1 more
             // of each when TurnEnd.BossFirstMove is true.
             if (poisoning_ != null)
             {
-                AbnormalManager.SetAbnormalNumber(poisoning_.gameObject, 2);
-                AbnormalManager.SetAbnormalStrength(poisoning_.gameObject, 2);
+                AbnormalManager.AddAbnormalNumber(poisoning_.gameObject, 2);
+                AbnormalManager.AddAbnormalStrength(poisoning_.gameObject, 2);
                 if (TurnEnd.BossFirstMove)
                 {
-                    AbnormalManager.SetAbnormalNumber(poisoning_.gameObject, 1);
-                    AbnormalManager.SetAbnormalStrength(poisoning_.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(poisoning_.gameObject, 1);
+                    AbnormalManager.AddAbnormalStrength(poisoning_.gameObject, 1);
                 }
             }
             else if (poisoning_ == null)
@@ -259,12 +259,12 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 // frame.
                 GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Poisoning"), PlayerAbnormalStateZone.transform);
                 go.name = "Poisoning";
-                AbnormalManager.SetAbnormalNumber(go.gameObject, 1);
-                AbnormalManager.SetAbnormalStrength(go.gameObject, 1);
+                AbnormalManager.AddAbnormalNumber(go.gameObject, 1);
+                AbnormalManager.AddAbnormalStrength(go.gameObject, 1);
                 if (TurnEnd.BossFirstMove)
                 {
-                    AbnormalManager.SetAbnormalNumber(go.gameObject, 1);
-                    AbnormalManager.SetAbnormalStrength(go.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(go.gameObject, 1);
+                    AbnormalManager.AddAbnormalStrength(go.gameObject, 1);
                 }
             }
             skillManagement = 3;

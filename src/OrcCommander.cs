@@ -189,13 +189,13 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             {
                 if (bossDefenseUP != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(bossDefenseUP.gameObject, 1);
-                    AbnormalManager.SetAbnormalStrength(bossDefenseUP.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(bossDefenseUP.gameObject, 1);
+                    AbnormalManager.AddAbnormalStrength(bossDefenseUP.gameObject, 1);
                 }
                 else if (bossDefenseUP == null)
                 {
-                    // A new BossDefenseUP keeps its prefab defaults for layers and strength; only
-                    // the existing-buff branch sets them to 1.
+                    // A new BossDefenseUP keeps its starting layers and strength; only the
+                    // existing-buff branch adds 1 to each.
                     GameObject bossDefenseUp = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/BossDefenseUP"), bossAbnormalState);
                     bossDefenseUp.name = "BossDefenseUP";
                 }
@@ -214,8 +214,8 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             Debug.Log("嗜血怒吼");
             if (bossAttackUP != null)
             {
-                AbnormalManager.SetAbnormalNumber(bossAttackUP.gameObject, 1);
-                AbnormalManager.SetAbnormalStrength(bossAttackUP.gameObject, 3);
+                AbnormalManager.AddAbnormalNumber(bossAttackUP.gameObject, 1);
+                AbnormalManager.AddAbnormalStrength(bossAttackUP.gameObject, 3);
             }
             else if (bossAttackUP == null)
             {
@@ -223,7 +223,7 @@ public class OrcCommander : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
                 // 3 and one layer.
                 GameObject go = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackUP"), bossAbnormalState);
                 go.name = "AttackUP";
-                AbnormalManager.SetAbnormalStrength(go.gameObject, 2);
+                AbnormalManager.AddAbnormalStrength(go.gameObject, 2);
             }
 
             //随机弃1张牌

@@ -224,20 +224,20 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
             } while (randomNumber2 == randomNumber1);
             if (randomNumber1 == 1)
             {
-                // A zone without "Poisoning" gets a new Parasitism object with number 2 and
-                // strength 1. An existing one is set to 3 and 2, not added to. It is renamed
-                // "Poisoning" so that Update's Find locates it next frame.
+                // A zone without "Poisoning" gets a new Parasitism object that gains 2 number and
+                // 1 strength; an existing one gains 3 and 2. The new one is named "Poisoning" so
+                // that Update's Find locates it next frame.
                 if (parasitism_1 == null)
                 {
                     GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone1.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
-                    AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(parasitism.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(parasitism.gameObject, 1);
                 }
                 else if (parasitism_1 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(parasitism_1.gameObject, 3);
-                    AbnormalManager.SetAbnormalStrength(parasitism_1.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(parasitism_1.gameObject, 3);
+                    AbnormalManager.AddAbnormalStrength(parasitism_1.gameObject, 2);
                 }
             }
             else if (randomNumber1 == 2)
@@ -246,13 +246,13 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 {
                     GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone2.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
-                    AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(parasitism.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(parasitism.gameObject, 1);
                 }
                 else if (parasitism_2 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(parasitism_2.gameObject, 3);
-                    AbnormalManager.SetAbnormalStrength(parasitism_2.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(parasitism_2.gameObject, 3);
+                    AbnormalManager.AddAbnormalStrength(parasitism_2.gameObject, 2);
                 }
             }
             else if (randomNumber1 == 3)
@@ -261,13 +261,13 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 {
                     GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone3.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
-                    AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(parasitism.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(parasitism.gameObject, 1);
                 }
                 else if (parasitism_3 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(parasitism_3.gameObject, 3);
-                    AbnormalManager.SetAbnormalStrength(parasitism_3.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(parasitism_3.gameObject, 3);
+                    AbnormalManager.AddAbnormalStrength(parasitism_3.gameObject, 2);
                 }
             }
             else if (randomNumber1 == 4)
@@ -276,13 +276,13 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 {
                     GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone4.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
-                    AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(parasitism.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(parasitism.gameObject, 1);
                 }
                 else if (parasitism_4 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(parasitism_4.gameObject, 3);
-                    AbnormalManager.SetAbnormalStrength(parasitism_4.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(parasitism_4.gameObject, 3);
+                    AbnormalManager.AddAbnormalStrength(parasitism_4.gameObject, 2);
                 }
             }
             // The parasitism_* references come from the last Update, so a zone created just above
@@ -294,13 +294,13 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 {
                     GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone1.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
-                    AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(parasitism.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(parasitism.gameObject, 1);
                 }
                 else if (parasitism_1 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(parasitism_1.gameObject, 3);
-                    AbnormalManager.SetAbnormalStrength(parasitism_1.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(parasitism_1.gameObject, 3);
+                    AbnormalManager.AddAbnormalStrength(parasitism_1.gameObject, 2);
                 }
             }
             else if (randomNumber2 == 2)
@@ -309,13 +309,13 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 {
                     GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone2.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
-                    AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(parasitism.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(parasitism.gameObject, 1);
                 }
                 else if (parasitism_2 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(parasitism_2.gameObject, 3);
-                    AbnormalManager.SetAbnormalStrength(parasitism_2.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(parasitism_2.gameObject, 3);
+                    AbnormalManager.AddAbnormalStrength(parasitism_2.gameObject, 2);
                 }
             }
             else if (randomNumber2 == 3)
@@ -324,13 +324,13 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 {
                     GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone3.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
-                    AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(parasitism.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(parasitism.gameObject, 1);
                 }
                 else if (parasitism_3 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(parasitism_3.gameObject, 3);
-                    AbnormalManager.SetAbnormalStrength(parasitism_3.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(parasitism_3.gameObject, 3);
+                    AbnormalManager.AddAbnormalStrength(parasitism_3.gameObject, 2);
                 }
             }
             else if (randomNumber2 == 4)
@@ -339,13 +339,13 @@ public class PumpkinMonster : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 {
                     GameObject parasitism = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Parasitism"), Zone4.transform);
                     parasitism.name = "Poisoning"; // 修改生成物体的名字
-                    AbnormalManager.SetAbnormalNumber(parasitism.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(parasitism.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(parasitism.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(parasitism.gameObject, 1);
                 }
                 else if (parasitism_4 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(parasitism_4.gameObject, 3);
-                    AbnormalManager.SetAbnormalStrength(parasitism_4.gameObject, 2);
+                    AbnormalManager.AddAbnormalNumber(parasitism_4.gameObject, 3);
+                    AbnormalManager.AddAbnormalStrength(parasitism_4.gameObject, 2);
                 }
             }
             skillManagement = 2;

@@ -290,10 +290,10 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 if (battleAttackdown_1 != null)
                 {
                     Debug.Log("酸液喷射");
-                    // An existing debuff is set to 6 stacks with strength 1, while a new one gets
-                    // 5 stacks and keeps its prefab strength.
-                    AbnormalManager.SetAbnormalNumber(battleAttackdown_1.gameObject, 6);
-                    AbnormalManager.SetAbnormalStrength(battleAttackdown_1.gameObject, 1);
+                    // An existing debuff gains 6 stacks and 1 strength, while a new one gains 5
+                    // stacks and keeps its starting strength.
+                    AbnormalManager.AddAbnormalNumber(battleAttackdown_1.gameObject, 6);
+                    AbnormalManager.AddAbnormalStrength(battleAttackdown_1.gameObject, 1);
                 }
                 else if (battleAttackdown_1 == null)
                 {
@@ -302,7 +302,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     GameObject instance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackDown"), zone1.transform);
                     // 修改它的名字
                     instance.name = "AttackDown";
-                    AbnormalManager.SetAbnormalNumber(instance.gameObject, 5);
+                    AbnormalManager.AddAbnormalNumber(instance.gameObject, 5);
                 }
             }
             if (zoneChoice == 2)
@@ -310,8 +310,8 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 if (battleAttackdown_2 != null)
                 {
                     Debug.Log("酸液喷射");
-                    AbnormalManager.SetAbnormalNumber(battleAttackdown_2.gameObject, 6);
-                    AbnormalManager.SetAbnormalStrength(battleAttackdown_2.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(battleAttackdown_2.gameObject, 6);
+                    AbnormalManager.AddAbnormalStrength(battleAttackdown_2.gameObject, 1);
                 }
                 else if (battleAttackdown_2 == null)
                 {
@@ -320,7 +320,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     GameObject instance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackDown"), zone2.transform);
                     // 修改它的名字
                     instance.name = "AttackDown";
-                    AbnormalManager.SetAbnormalNumber(instance.gameObject, 5);
+                    AbnormalManager.AddAbnormalNumber(instance.gameObject, 5);
                 }
             }
             if (zoneChoice == 3)
@@ -328,8 +328,8 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 if (battleAttackdown_3 != null)
                 {
                     Debug.Log("酸液喷射");
-                    AbnormalManager.SetAbnormalNumber(battleAttackdown_3.gameObject, 6);
-                    AbnormalManager.SetAbnormalStrength(battleAttackdown_3.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(battleAttackdown_3.gameObject, 6);
+                    AbnormalManager.AddAbnormalStrength(battleAttackdown_3.gameObject, 1);
                 }
                 else if (battleAttackdown_3 == null)
                 {
@@ -338,7 +338,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     GameObject instance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackDown"), zone3.transform);
                     // 修改它的名字
                     instance.name = "AttackDown";
-                    AbnormalManager.SetAbnormalNumber(instance.gameObject, 5);
+                    AbnormalManager.AddAbnormalNumber(instance.gameObject, 5);
                 }
             }
             if (zoneChoice == 4)
@@ -346,8 +346,8 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 if (battleAttackdown_4 != null)
                 {
                     Debug.Log("酸液喷射");
-                    AbnormalManager.SetAbnormalNumber(battleAttackdown_4.gameObject, 6);
-                    AbnormalManager.SetAbnormalStrength(battleAttackdown_4.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(battleAttackdown_4.gameObject, 6);
+                    AbnormalManager.AddAbnormalStrength(battleAttackdown_4.gameObject, 1);
                 }
                 else if (battleAttackdown_4 == null)
                 {
@@ -356,7 +356,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     GameObject instance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackDown"), zone4.transform);
                     // 修改它的名字
                     instance.name = "AttackDown";
-                    AbnormalManager.SetAbnormalNumber(instance.gameObject, 5);
+                    AbnormalManager.AddAbnormalNumber(instance.gameObject, 5);
                 }
             }
 
@@ -399,8 +399,8 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         if (attackdown_ != null)
         {
             Debug.Log("腐蚀");
-            AbnormalManager.SetAbnormalNumber(attackdown_.gameObject, 5);
-            AbnormalManager.SetAbnormalStrength(attackdown_.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(attackdown_.gameObject, 5);
+            AbnormalManager.AddAbnormalStrength(attackdown_.gameObject, 1);
         }
         else if (attackdown_ == null)
         {
@@ -409,12 +409,12 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             GameObject instance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackDown"), PlayerAbnormalStateZone.transform);
             // 修改它的名字
             instance.name = "AttackDown";
-            AbnormalManager.SetAbnormalNumber(instance.gameObject, 4);
+            AbnormalManager.AddAbnormalNumber(instance.gameObject, 4);
         }
         if (defenseDown_ != null)
         {
-            AbnormalManager.SetAbnormalNumber(defenseDown_.gameObject, 5);
-            AbnormalManager.SetAbnormalStrength(defenseDown_.gameObject, 1);
+            AbnormalManager.AddAbnormalNumber(defenseDown_.gameObject, 5);
+            AbnormalManager.AddAbnormalStrength(defenseDown_.gameObject, 1);
         }
         else if (defenseDown_ == null)
         {
@@ -424,7 +424,7 @@ public class Slime : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             _instance.name = "DefenseDown";
             // The prefab must be loadable from Resources at this path, or Instantiate receives
             // null.
-            AbnormalManager.SetAbnormalNumber(_instance, 4);
+            AbnormalManager.AddAbnormalNumber(_instance, 4);
         }
 
         skillManagement = 6;

@@ -223,8 +223,8 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         {
             if (bleed_ != null)
             {
-                AbnormalManager.SetAbnormalNumber(bleed_.gameObject, 1);
-                AbnormalManager.SetAbnormalStrength(bleed_.gameObject, 1);
+                AbnormalManager.AddAbnormalNumber(bleed_.gameObject, 1);
+                AbnormalManager.AddAbnormalStrength(bleed_.gameObject, 1);
             }
             else if (bleed_ == null)
             {
@@ -232,7 +232,7 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 GameObject instance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Bleed"), PlayerAbnormalStateZone.transform);
                 // 修改它的名字
                 instance.name = "Bleed";
-                AbnormalManager.SetAbnormalNumber(instance.gameObject, 1);
+                AbnormalManager.AddAbnormalNumber(instance.gameObject, 1);
             }
             skillManagement = 2;
         }
@@ -258,10 +258,10 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             {
                 if (attackdown_ != null)
                 {
-                    // An existing debuff is set to 2 stacks with strength 2; a new one gets 1
-                    // stack with strength 1.
-                    AbnormalManager.SetAbnormalNumber(attackdown_.gameObject, 2);
-                    AbnormalManager.SetAbnormalStrength(attackdown_.gameObject, 2);
+                    // An existing debuff gains 2 stacks and 2 strength; a new one gains 1 of
+                    // each.
+                    AbnormalManager.AddAbnormalNumber(attackdown_.gameObject, 2);
+                    AbnormalManager.AddAbnormalStrength(attackdown_.gameObject, 2);
                 }
                 else if (attackdown_ == null)
                 {
@@ -269,8 +269,8 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     GameObject instance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/AttackDown"), PlayerAbnormalStateZone.transform);
                     // 修改它的名字
                     instance.name = "AttackDown";
-                    AbnormalManager.SetAbnormalNumber(instance.gameObject, 1);
-                    AbnormalManager.SetAbnormalStrength(instance.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(instance.gameObject, 1);
+                    AbnormalManager.AddAbnormalStrength(instance.gameObject, 1);
                 }
             }
         }
@@ -286,8 +286,8 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         {
             if (bleed_ != null)
             {
-                AbnormalManager.SetAbnormalNumber(bleed_.gameObject, 1);
-                AbnormalManager.SetAbnormalStrength(bleed_.gameObject, 1);
+                AbnormalManager.AddAbnormalNumber(bleed_.gameObject, 1);
+                AbnormalManager.AddAbnormalStrength(bleed_.gameObject, 1);
             }
             else if (bleed_ == null)
             {
@@ -295,7 +295,7 @@ public class Vampire : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 GameObject instance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Bleed"), PlayerAbnormalStateZone.transform);
                 // 修改它的名字
                 instance.name = "Bleed";
-                AbnormalManager.SetAbnormalNumber(instance.gameObject, 1);
+                AbnormalManager.AddAbnormalNumber(instance.gameObject, 1);
             }
         }
         

@@ -246,13 +246,13 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
             int zoneChoice = UnityEngine.Random.Range(1, 5);//随机给予一个给一个战斗区1层强度3攻击力下降
             if (zoneChoice == 1)
             {
-                // An existing debuff gets one more stack and its strength set to 3; a new one is
-                // created from the prefab with strength 2 and no stack call.
+                // An existing debuff gains one stack and 3 strength; a new one gains 2 strength
+                // and no stack.
                 if (battleAttackdown_1 != null)//由于战斗区有两两叠加一层的能力，故有不同的判定，还得把层数和强度分开写，不能头直接toString
                 {
                     // 如果已经有了，就增加层数，只会是叠加层数1，喂给他层数和层数的增加量；
-                    AbnormalManager.SetAbnormalNumber(battleAttackdown_1.gameObject, 1);
-                    AbnormalManager.SetAbnormalStrength(battleAttackdown_1.gameObject, 3);
+                    AbnormalManager.AddAbnormalNumber(battleAttackdown_1.gameObject, 1);
+                    AbnormalManager.AddAbnormalStrength(battleAttackdown_1.gameObject, 3);
                 }
                 else if (battleAttackdown_1 == null)
                 {
@@ -264,7 +264,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                         effectInstance.name = "AttackDown";
 
                         // 修改指定子物体状态图标上的Text组件
-                        AbnormalManager.SetAbnormalStrength(effectInstance.gameObject, 2);
+                        AbnormalManager.AddAbnormalStrength(effectInstance.gameObject, 2);
                     }
                 }
             }
@@ -272,8 +272,8 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
             {
                 if (battleAttackdown_2 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(battleAttackdown_2.gameObject, 1);
-                    AbnormalManager.SetAbnormalStrength(battleAttackdown_2.gameObject, 3);
+                    AbnormalManager.AddAbnormalNumber(battleAttackdown_2.gameObject, 1);
+                    AbnormalManager.AddAbnormalStrength(battleAttackdown_2.gameObject, 3);
                 }
                 else if (battleAttackdown_2 == null)
                 {
@@ -283,7 +283,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                         effectInstance.name = "AttackDown";
 
                         // 修改指定子物体状态图标上的Text组件
-                        AbnormalManager.SetAbnormalStrength(effectInstance.gameObject, 2);
+                        AbnormalManager.AddAbnormalStrength(effectInstance.gameObject, 2);
                     }
                 }
             }
@@ -291,8 +291,8 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
             {
                 if (battleAttackdown_3 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(battleAttackdown_3.gameObject, 1);
-                    AbnormalManager.SetAbnormalStrength(battleAttackdown_3.gameObject, 3);
+                    AbnormalManager.AddAbnormalNumber(battleAttackdown_3.gameObject, 1);
+                    AbnormalManager.AddAbnormalStrength(battleAttackdown_3.gameObject, 3);
                 }
                 else if (battleAttackdown_3 == null)
                 {
@@ -302,7 +302,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                         effectInstance.name = "AttackDown";
 
                         // 修改指定子物体状态图标上的Text组件
-                        AbnormalManager.SetAbnormalStrength(effectInstance.gameObject, 2);
+                        AbnormalManager.AddAbnormalStrength(effectInstance.gameObject, 2);
 
                     }
                 }
@@ -311,8 +311,8 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
             {
                 if (battleAttackdown_4 != null)
                 {
-                    AbnormalManager.SetAbnormalNumber(battleAttackdown_4.gameObject, 1);
-                    AbnormalManager.SetAbnormalStrength(battleAttackdown_4.gameObject, 3);
+                    AbnormalManager.AddAbnormalNumber(battleAttackdown_4.gameObject, 1);
+                    AbnormalManager.AddAbnormalStrength(battleAttackdown_4.gameObject, 3);
                 }
                 else if (battleAttackdown_4 == null)
                 {
@@ -322,7 +322,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                         effectInstance.name = "AttackDown";
 
                         // 修改指定子物体状态图标上的Text组件
-                        AbnormalManager.SetAbnormalStrength(effectInstance.gameObject, 2);
+                        AbnormalManager.AddAbnormalStrength(effectInstance.gameObject, 2);
                     }
                 }
             }
@@ -342,8 +342,8 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
             //给敌方999层强度2流血
             if (bleed_ != null)
             {
-                AbnormalManager.SetAbnormalNumber(bleed_.gameObject, 999);
-                AbnormalManager.SetAbnormalStrength(bleed_.gameObject, 2);
+                AbnormalManager.AddAbnormalNumber(bleed_.gameObject, 999);
+                AbnormalManager.AddAbnormalStrength(bleed_.gameObject, 2);
             }
             else if (bleed_ == null)
             {
@@ -353,8 +353,8 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                     // Name must match the Find("Bleed") lookup in Update.
                     effectInstance.name = "Bleed";
                     //必须先层数后强度
-                    AbnormalManager.SetAbnormalNumber(effectInstance.gameObject, 998);
-                    AbnormalManager.SetAbnormalStrength(effectInstance.gameObject, 1);
+                    AbnormalManager.AddAbnormalNumber(effectInstance.gameObject, 998);
+                    AbnormalManager.AddAbnormalStrength(effectInstance.gameObject, 1);
                 }
             }
 
@@ -377,8 +377,8 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
             //如果玩家的牌堆中的牌总攻击力值小于白狼的攻击力，给玩家施加流血状态
             if (bleed_ != null)
             {
-                AbnormalManager.SetAbnormalNumber(bleed_.gameObject, 999);
-                AbnormalManager.SetAbnormalStrength(bleed_.gameObject, 1);
+                AbnormalManager.AddAbnormalNumber(bleed_.gameObject, 999);
+                AbnormalManager.AddAbnormalStrength(bleed_.gameObject, 1);
             }
             else if (bleed_ == null)
             {
@@ -387,7 +387,7 @@ public class WhiteWolf : MonoBehaviour,IPointerEnterHandler, IPointerExitHandler
                     GameObject effectInstance = Instantiate(Resources.Load<GameObject>("Prefabs/AbnormalState/Bleed"), PlayerAbnormalStateZone.transform);
                     effectInstance.name = "Bleed";
                     //必须先层数后强度
-                    AbnormalManager.SetAbnormalNumber(effectInstance.gameObject, 998);
+                    AbnormalManager.AddAbnormalNumber(effectInstance.gameObject, 998);
                 }
             }
         }

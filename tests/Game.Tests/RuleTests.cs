@@ -122,7 +122,7 @@ public class RuleTests : Play
         icon.SetActive(false);
         Assert.Equal(0, Defense());
         icon.SetActive(true);
-        AbnormalManager.SetAbnormalStrength(icon, 1);
+        AbnormalManager.AddAbnormalStrength(icon, 1);
         Engine.RunSeconds(0.1f);
         Assert.Equal(2 * change, Defense());
         Object.Destroy(icon);
@@ -150,7 +150,7 @@ public class RuleTests : Play
     public void DodgeSkipsTheFirstCards(int strength, int total, int total3)
     {
         Battle(0, 1);
-        AbnormalManager.SetAbnormalStrength(AddState("Dodge", "BossAbnormalState"), strength - 1);
+        AbnormalManager.AddAbnormalStrength(AddState("Dodge", "BossAbnormalState"), strength - 1);
         (TurnEnd.CardPoint_1, TurnEnd.CardPoint_2, TurnEnd.CardPoint_3, TurnEnd.CardPoint_4) = (4, 4, 4, 4);
         Engine.RunSeconds(0.1f);
         Assert.Equal((total, total3), (TurnEnd.TotalPoint, TurnEnd.TotalPoint3));
@@ -180,7 +180,7 @@ public class RuleTests : Play
     public void AStitchComesOutOnlyForACardOfZeroPoints(int card, bool removed)
     {
         Battle(0, card);
-        AbnormalManager.SetAbnormalNumber(AddState("TakeOutStitches", "Zone1"), 1);
+        AbnormalManager.AddAbnormalNumber(AddState("TakeOutStitches", "Zone1"), 1);
         Engine.RunSeconds(0.1f);
         PlayCard(card, 1);
         EndTurn(0.1f);
@@ -195,9 +195,9 @@ public class RuleTests : Play
     {
         Battle(0, 2);
         BattleSystem.playerShields = shields;
-        AbnormalManager.SetAbnormalNumber(AddState("TakeOutStitches", "Zone1"), 1);
+        AbnormalManager.AddAbnormalNumber(AddState("TakeOutStitches", "Zone1"), 1);
         Engine.RunSeconds(0.1f);
-        AbnormalManager.SetAbnormalStrength(AddState("Goblinbomb", "PlayerAbnormalStateZone"), 24);
+        AbnormalManager.AddAbnormalStrength(AddState("Goblinbomb", "PlayerAbnormalStateZone"), 24);
         Engine.RunSeconds(0.1f);
         if (defuse) PlayCard(2, 1);
         EndTurn(0.5f);
@@ -246,8 +246,8 @@ public class RuleTests : Play
     public void StatesCountDownOncePerEnemyTurnAndGoAtNoStacksOrNoStrength()
     {
         Battle(0, 1);
-        AbnormalManager.SetAbnormalNumber(AddState("Poisoning", "PlayerAbnormalStateZone"), 1);
-        AbnormalManager.SetAbnormalStrength(AddState("Dodge", "BossAbnormalState"), -1);
+        AbnormalManager.AddAbnormalNumber(AddState("Poisoning", "PlayerAbnormalStateZone"), 1);
+        AbnormalManager.AddAbnormalStrength(AddState("Dodge", "BossAbnormalState"), -1);
         EndTurn(0.5f);
         Assert.Equal("1", Text("PlayerAbnormalStateZone/Poisoning/Number"));
         Assert.Null(Find("BossAbnormalState/Dodge"));
