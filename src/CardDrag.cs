@@ -71,7 +71,7 @@ public class CardDrag : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDrag
 
         //复制第一处布局禁用
         handArea.GetComponent<HorizontalLayoutGroup>().enabled = false;
-        SaveCardSate();
+        SaveCardState();
 
     }
     /// <summary>
@@ -145,7 +145,7 @@ public class CardDrag : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDrag
     {
         // Zones are gathered again on every drop, so zones added or removed during play are
         // included.
-        Deliver();
+        CollectTargetAreas();
 
         foreach (RectTransform targetArea in targetAreas)
         {
@@ -161,7 +161,7 @@ public class CardDrag : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDrag
     /// <summary>
     /// 收集所有战斗区作为目标区域
     /// </summary>
-    void Deliver()
+    void CollectTargetAreas()
     {
         // 清空目标区域数组
         targetAreas.Clear();
@@ -191,7 +191,7 @@ public class CardDrag : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDrag
         // Recorded here so leaving the card puts it back in the same place in the hand layout.
         originalSiblingIndex = transform.GetSiblingIndex();
         // Saved before the 2.5 scale-up, so a failed drop goes back to the normal size.
-        SaveCardSate();
+        SaveCardState();
 
         if (EnablePreview)
         {
@@ -232,7 +232,7 @@ public class CardDrag : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDrag
         information.SetActive(false);
     }
 
-    private void SaveCardSate()
+    private void SaveCardState()
     {
         originalPosition = rectTransform.anchoredPosition;
         originalScale = transform.localScale;

@@ -107,12 +107,12 @@ public class Chang : MonoBehaviour
                 Cover.SetActive(true);
                 // Shows each nonzero starting card inside the dialog, using the template-then-copy
                 // pattern.
-                CreateShadeWithDelay();
+                CreateInitialDeckCards();
             }
         }
     }
 
-    private void CreateShadeWithDelay()
+    private void CreateInitialDeckCards()
     {
         for (int i = 0; i < initialDeck.Count; i++)
         {
