@@ -241,8 +241,8 @@ public class GreenWingedBug : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         if (basicAttributes.Lv == 1)
         {
             Debug.Log("毒刺");
-            // An existing Poisoning gains 2 layers and strength 2, and 1 more
-            // of each when TurnEnd.BossFirstMove is true.
+            // An existing Poisoning gains 2 layers and strength 2, and 1 more of each when
+            // TurnEnd.BossFirstMove is true.
             if (poisoning_ != null)
             {
                 AbnormalManager.AddAbnormalNumber(poisoning_.gameObject, 2);
